@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System;
-using Reborn.Configuration;
 using GameSparks.Api.Requests;
-using Reborn.GameSparksIntegration;
 using GameSparks.Core;
 
 [Serializable]

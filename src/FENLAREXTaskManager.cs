@@ -1,5 +1,4 @@
 using Reborn.TaskManaging;
-using Reborn.Utils;
 
 
 public enum TaskTypes

@@ -1,6 +1,4 @@
-using Reborn.Configuration;
 using Reborn.TaskManaging;
-using Reborn.Utils;
 using UnityEngine;
 
 public abstract class FENLAREXTaskProperty : TaskProperties<TaskTypes>

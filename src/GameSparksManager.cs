@@ -4,12 +4,10 @@ using GameSparks;
 using GameSparks.Core;
 using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
-using GameSparks.Api.Messages;
 using System;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Mg;
 
 public partial class GameSparksManager : MonoBehaviour {
 

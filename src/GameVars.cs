@@ -1,4 +1,3 @@
-using Reborn.Configuration;
 using UnityEngine;
 
 public class GameVars

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public class HelpShiftManager : MonoBehaviour
 {

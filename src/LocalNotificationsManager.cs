@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Prime31;
-using Reborn.Configuration;
 using Reborn.TaskManaging;
-using Reborn.Utils;
 using UnityEngine;
 
 

@@ -1,8 +1,5 @@
-using GameSparks.RT;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using Facebook.Unity;
 
 /// <summary>
 /// Read-only panel showing the fields of the selected message asset.

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using Newtonsoft.Json;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 [Serializable]
 public class RewardCollection

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public class RewardCollectionMonobehavior : AbstractLootItem
 {

@@ -1,5 +1,4 @@
 using GameSparks.Core;
-using Issue;
 using Reborn.Core;
 using System;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Reborn.Analytics;
 using Reborn.Core;
-using Reborn.StatisticsManaging;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 using DeltaDNA;

@@ -1,0 +1,23 @@
+using System;
+using Reborn.Core;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        GameObject boot = new GameObject("GameFSM");
+        boot.SetActive(false);
+        boot.AddComponent<SaveGameManager>();
+        boot.AddComponent<TimeManager>();
+        boot.AddComponent<FENLAREXOnlineManager>();
+        GameFSM gameFSM = boot.AddComponent<GameFSM>();
+
+        gameFSM.fsm.OnStateChange += (_old, _new) => Console.WriteLine("FSM state: " + _new);
+        GameFSM.OnOnlineInitialized += () => Console.WriteLine("Online initialized");
+
+        boot.SetActive(true);
+        Engine.Run(1f);
+        Console.WriteLine("Game state: " + gameFSM.ActualGameState());
+    }
+}

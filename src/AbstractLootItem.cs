@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class AbstractLootItem : MonoBehaviour
+{
+    public abstract Rarity GetRarity();
+}

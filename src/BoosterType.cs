@@ -1,0 +1,6 @@
+public enum BoosterType
+{
+    GOLD,
+    EXPERIENCE,
+    FAME
+}

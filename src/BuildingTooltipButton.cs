@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BuildingTooltipButton : MonoBehaviour
+{
+    public Building building;
+}

@@ -1,0 +1,9 @@
+public enum ClanWarState
+{
+    None,
+    Searching,
+    InPreview,
+    InWar,
+    CalculateWarResults,
+    Ended
+}

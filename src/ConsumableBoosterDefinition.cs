@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ConsumableBoosterDefinition
+{
+    public float duration;
+    public float value;
+}

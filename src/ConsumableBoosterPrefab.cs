@@ -1,0 +1,4 @@
+public class ConsumableBoosterPrefab : ConsumableItemPrefab
+{
+    public ConsumableBoosterDefinition consumableDef;
+}

@@ -1,0 +1,5 @@
+public enum ConsumableType
+{
+    BOOSTER,
+    POTION
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CustomLocalization : MonoBehaviour
+{
+    public string key;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EquipableItemPrefab : MonoBehaviour
+{
+    public EquipmentInfo equipmentInfo;
+}

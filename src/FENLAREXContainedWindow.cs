@@ -1,0 +1,7 @@
+public class FENLAREXContainedWindow : FENLAREXWindow
+{
+    public void SetparentWindow(FENLAREXWindow _parentWindow)
+    {
+        parentWindow = _parentWindow;
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+public class FENLAREXStorehouseConflictWindow : MonoBehaviour
+{
+    public void Open(ConsumableBoosterPrefab _booster)
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,7 @@
+public enum FighterTypes
+{
+    TWO_HANDED,
+    SWORD_SHIELD,
+    SPEAR,
+    DUAL_WEAPON
+}

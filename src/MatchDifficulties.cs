@@ -1,0 +1,5 @@
+public enum MatchDifficulties
+{
+    NORMAL,
+    HARD
+}

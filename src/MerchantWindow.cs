@@ -1,0 +1,4 @@
+public class MerchantWindow : FENLAREXWindow
+{
+    public OfferColumn offerColumn;
+}

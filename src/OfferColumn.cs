@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+public class OfferColumn : MonoBehaviour
+{
+    public event Action OnOfferPurchase;
+}

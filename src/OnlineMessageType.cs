@@ -1,0 +1,6 @@
+public enum OnlineMessageType
+{
+    TYPE_INFO,
+    TYPE_GIFT,
+    TYPE_URL
+}

@@ -1,0 +1,10 @@
+public class OrbManager
+{
+    public enum OrbColor
+    {
+        PINK,
+        BLUE,
+        GREEN,
+        ORANGE
+    }
+}

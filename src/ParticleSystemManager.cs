@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+public class ParticleSystemManager : MonoBehaviour
+{
+    public static ParticleSystemManager Instance { get; private set; }
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    public void Emit(GameObject _prefab, Vector3 _position)
+    {
+        throw new NotImplementedException();
+    }
+}

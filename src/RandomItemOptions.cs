@@ -1,0 +1,11 @@
+public class RandomItemOptions
+{
+    private readonly Rarity rarity;
+    private readonly object extraCondition;
+
+    public RandomItemOptions(Rarity _rarity, object _extraCondition)
+    {
+        rarity = _rarity;
+        extraCondition = _extraCondition;
+    }
+}

@@ -1,0 +1,9 @@
+public enum Rarity
+{
+    NONE,
+    R1,
+    R2,
+    R3,
+    R4,
+    R5
+}

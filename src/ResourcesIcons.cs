@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ResourcesIcons<T>
+{
+    public T type;
+    public Sprite icon;
+}

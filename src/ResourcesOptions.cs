@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ResourcesOptions<T>
+{
+    public T type;
+    public int capacity;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SlotIcon : MonoBehaviour
+{
+    public void Remove()
+    {
+        Destroy(gameObject);
+    }
+}

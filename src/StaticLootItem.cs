@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class StaticLootItem
+{
+    public string ID;
+}

@@ -1,0 +1,8 @@
+namespace Reborn.TaskManaging
+{
+    public enum Status
+    {
+        RUNNING,
+        WAITING_MANUAL_COMPLETE
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Reborn.TaskManaging
+{
+    public abstract class TaskManager<T> : MonoBehaviour
+    {
+        public static TaskManager<T> Instance { get; private set; }
+
+        private Dictionary<string, Task<T>> activeTasks = new Dictionary<string, Task<T>>();
+
+        protected virtual void Awake()
+        {
+            Instance = this;
+        }
+
+        protected virtual void OnDestroy()
+        {
+            if (Instance == this)
+            {
+                Instance = null;
+            }
+        }
+
+        public Dictionary<string, Task<T>> GetAllActiveTasks()
+        {
+            return activeTasks;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+public class ToolTipManager
+{
+    public enum TOOLTIP_POSITION
+    {
+        TOP,
+        BOTTOM,
+        LEFT,
+        RIGHT
+    }
+}

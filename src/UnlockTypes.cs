@@ -1,0 +1,8 @@
+public enum UnlockTypes
+{
+    ActiveSkill1,
+    ActiveSkill2,
+    PassiveSkill1,
+    PassiveSkill2,
+    PassiveSkill3
+}

@@ -1,0 +1,404 @@
+// Stand-in for the Unity engine (UnityEngine): the frame driver for the host and tests (Engine), Time, Input, Debug, Application, PlayerPrefs and GUILayout.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        internal sealed class InvokeEntry
+        {
+            internal MonoBehaviour owner;
+            internal string method;
+            internal double at;
+            internal double rate;
+        }
+
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        private static HashSet<object> pressed = new HashSet<object>();
+        internal static HashSet<object> held = new HashSet<object>();
+
+        public static readonly List<string> Logs = new List<string>();
+        public static readonly List<string> ErrorLogs = new List<string>();
+        public static readonly List<string> OpenedURLs = new List<string>();
+        public static readonly List<AudioClip> PlayedClips = new List<AudioClip>();
+        public static bool EchoLogs;
+        public static RuntimePlatform Platform = RuntimePlatform.Android;
+
+        public static event Action Resetting;
+
+        public static void Reset()
+        {
+            foreach (Object o in Object.live.ToArray())
+            {
+                try
+                {
+                    if (o is GameObject go && go.transform.parent == null)
+                    {
+                        go.DestroyNow(true);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+            Object.live.ForEach(o => o.destroyed = true);
+            Object.live.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            pressed.Clear();
+            held.Clear();
+            Logs.Clear();
+            ErrorLogs.Clear();
+            OpenedURLs.Clear();
+            PlayedClips.Clear();
+            Platform = RuntimePlatform.Android;
+            AssetReader.Clear();
+            PlayerPrefs.DeleteAll();
+            Time.Reset();
+            Directory.Delete(Application.persistentDataPath, true);
+            Resetting?.Invoke();
+        }
+
+        public static void Frame(float deltaTime = 0.02f)
+        {
+            Time.Advance(deltaTime);
+            held = pressed;
+            pressed = new HashSet<object>();
+            try
+            {
+                List<MonoBehaviour> all = Behaviours();
+                foreach (MonoBehaviour b in all)
+                {
+                    if (b.Live && !b.started)
+                    {
+                        b.started = true;
+                        Send(b, "Start");
+                    }
+                }
+                SendToAll(all, "Update");
+                RunInvokes();
+                RunCoroutines(false);
+                SendToAll(all, "LateUpdate");
+                SendToAll(Behaviours(), "OnGUI");
+                RunCoroutines(true);
+            }
+            finally
+            {
+                held.Clear();
+            }
+        }
+
+        public static void Frames(int count, float deltaTime = 0.02f)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Frame(deltaTime);
+            }
+        }
+
+        public static void Run(float seconds, float deltaTime = 0.02f)
+        {
+            for (double elapsed = 0; elapsed < seconds - 1e-5; elapsed += deltaTime)
+            {
+                Frame(deltaTime);
+            }
+        }
+
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in Behaviours())
+            {
+                if (b.Live)
+                {
+                    Send(b, "OnApplicationPause", paused);
+                }
+            }
+        }
+
+        public static void PressKey(KeyCode key) => pressed.Add(key);
+
+        public static void PressMouseButton(int button) => pressed.Add(button);
+
+        public static void PressGUIButton(string label) => pressed.Add(label);
+
+        private static List<MonoBehaviour> Behaviours()
+            => Object.live.FindAll(o => o is MonoBehaviour b && !b.gameObjectValue.isAsset).ConvertAll(o => (MonoBehaviour)o);
+
+        private static void SendToAll(List<MonoBehaviour> all, string message)
+        {
+            foreach (MonoBehaviour b in all)
+            {
+                if (b.Live && b.started)
+                {
+                    Send(b, message);
+                }
+            }
+        }
+
+        internal static object Send(object target, string message, params object[] args)
+        {
+            MethodInfo m = FindMethod(target.GetType(), message, args.Length);
+            object result = m?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+            if (result is IEnumerator routine && target is MonoBehaviour b)
+            {
+                b.StartCoroutine(routine);
+            }
+            return result;
+        }
+
+        private static MethodInfo FindMethod(Type type, string name, int argCount)
+        {
+            if (methods.TryGetValue((type, name, argCount), out MethodInfo found))
+            {
+                return found;
+            }
+            for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
+            {
+                found = Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly),
+                    m => m.Name == name && m.GetParameters().Length == argCount);
+            }
+            return methods[(type, name, argCount)] = found;
+        }
+
+        private static void RunInvokes()
+        {
+            foreach (InvokeEntry entry in invokes.ToArray())
+            {
+                if (!invokes.Contains(entry) || Time.timeD < entry.at - 1e-5)
+                {
+                    continue;
+                }
+                entry.at += entry.rate;
+                if (entry.rate <= 0)
+                {
+                    invokes.Remove(entry);
+                }
+                if (FindMethod(entry.owner.GetType(), entry.method, 0) == null)
+                {
+                    Debug.LogError("Trying to Invoke method: " + entry.owner.GetType().Name + "." + entry.method + " couldn't be called.");
+                }
+                else
+                {
+                    Send(entry.owner, entry.method);
+                }
+            }
+        }
+
+        private static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                object wait = co.waitingFor;
+                bool ready = wait is WaitForSeconds ? Time.timeD >= co.resumeAt - 1e-5
+                    : wait is Coroutine other ? other.done
+                    : wait is WaitForEndOfFrame || Time.frameCount > co.yieldFrame;
+                if (!co.done && (wait is WaitForEndOfFrame) == endOfFrame && ready)
+                {
+                    Step(co);
+                }
+            }
+        }
+
+        internal static void Step(Coroutine co)
+        {
+            while (!co.done)
+            {
+                IEnumerator top = co.stack.Peek();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch
+                {
+                    Finish(co);
+                    throw;
+                }
+                if (co.done)
+                {
+                    return;
+                }
+                if (!more)
+                {
+                    co.stack.Pop();
+                    if (co.stack.Count == 0)
+                    {
+                        Finish(co);
+                        coroutines.FindAll(c => c.waitingFor == co).ForEach(Step);
+                    }
+                }
+                else if (top.Current is IEnumerator nested)
+                {
+                    co.stack.Push(nested);
+                }
+                else
+                {
+                    co.waitingFor = top.Current;
+                    co.yieldFrame = Time.frameCount;
+                    co.resumeAt = Time.timeD + ((top.Current as WaitForSeconds)?.seconds ?? 0f);
+                    return;
+                }
+            }
+        }
+
+        internal static void Finish(Coroutine co)
+        {
+            co.done = true;
+            coroutines.Remove(co);
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        {
+            foreach (Coroutine co in coroutines.FindAll(c => c.owner == owner && (routine == null || c.routine == routine)))
+            {
+                Finish(co);
+            }
+        }
+    }
+
+    public static class Time
+    {
+        internal static double timeD;
+        internal static double realtimeD;
+
+        public static float time => (float)timeD;
+
+        public static float realtimeSinceStartup => (float)realtimeD;
+
+        public static float deltaTime { get; private set; }
+
+        public static float unscaledDeltaTime { get; private set; }
+
+        public static int frameCount { get; private set; }
+
+        public static float timeScale { get; set; } = 1f;
+
+        internal static void Advance(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            deltaTime = dt * timeScale;
+            timeD += deltaTime;
+            realtimeD += dt;
+        }
+
+        internal static void Reset()
+        {
+            timeD = realtimeD = 0;
+            deltaTime = unscaledDeltaTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+    }
+
+    public static class Input
+    {
+        public static bool GetKeyDown(KeyCode key) => Engine.held.Contains(key);
+
+        public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
+
+        public static bool GetMouseButtonDown(int button) => Engine.held.Contains(button);
+    }
+
+    public static class GUILayout
+    {
+        public static bool Button(string text) => Engine.held.Contains(text);
+
+        public static void Label(string text)
+        {
+        }
+    }
+
+    public static class Debug
+    {
+        public static bool isDebugBuild => true;
+
+        public static void Log(object message, Object context = null) => Write(message, false);
+
+        public static void LogWarning(object message, Object context = null) => Write(message, false);
+
+        public static void LogError(object message, Object context = null) => Write(message, true);
+
+        public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), false);
+
+        public static void LogException(Exception exception, Object context = null) => Write(exception.GetType().Name + ": " + exception.Message, true);
+
+        private static void Write(object message, bool error)
+        {
+            string text = message?.ToString() ?? "Null";
+            Engine.Logs.Add(text);
+            if (error)
+            {
+                Engine.ErrorLogs.Add(text);
+            }
+            if (Engine.EchoLogs)
+            {
+                Console.WriteLine(text);
+            }
+        }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        LinuxEditor = 16
+    }
+
+    public static class Application
+    {
+        private static readonly string persistentPath = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+
+        public static bool isEditor => false;
+
+        public static bool isPlaying => true;
+
+        public static RuntimePlatform platform => Engine.Platform;
+
+        public static string version => "1.0";
+
+        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Assets");
+
+        public static string persistentDataPath => Directory.CreateDirectory(persistentPath).FullName;
+
+        public static void OpenURL(string url) => Engine.OpenedURLs.Add(url);
+    }
+
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public static bool HasKey(string key) => values.ContainsKey(key);
+
+        public static void DeleteKey(string key) => values.Remove(key);
+
+        public static void DeleteAll() => values.Clear();
+
+        public static void Save()
+        {
+        }
+
+        public static void SetString(string key, string value) => values[key] = value;
+
+        public static void SetInt(string key, int value) => values[key] = value;
+
+        public static void SetFloat(string key, float value) => values[key] = value;
+
+        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+
+        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+
+        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+    }
+}

@@ -1,0 +1,217 @@
+// Stand-in for the Unity engine's UI widgets (UnityEngine.UI): graphics, buttons, toggles, dropdowns, input fields, sliders and scroll views.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : MonoBehaviour
+    {
+        [field: SerializeField] public Color color { get; set; } = Color.white;
+
+        [field: SerializeField] public Material material { get; set; }
+
+        [field: SerializeField] public bool raycastTarget { get; set; } = true;
+
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [field: SerializeField] public string text { get; set; } = "";
+
+        [field: SerializeField] public int fontSize { get; set; } = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        [field: SerializeField] public Sprite sprite { get; set; }
+
+        [field: SerializeField] public float fillAmount { get; set; } = 1f;
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [field: SerializeField] public Texture texture { get; set; }
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        [field: SerializeField] public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [field: SerializeField] public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        [SerializeField] private bool m_IsOn;
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        public bool isOn
+        {
+            get => m_IsOn;
+            set
+            {
+                if (m_IsOn != value)
+                {
+                    m_IsOn = value;
+                    onValueChanged.Invoke(value);
+                }
+            }
+        }
+
+        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
+    }
+
+    public class Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            public string text;
+            public Sprite image;
+
+            public OptionData()
+            {
+            }
+
+            public OptionData(string text)
+            {
+                this.text = text;
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField] private int m_Value;
+        [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
+        [field: SerializeField] public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+
+        public List<OptionData> options
+        {
+            get => m_Options;
+            set => m_Options = value;
+        }
+
+        public int value
+        {
+            get => m_Value;
+            set
+            {
+                if (value != m_Value && m_Options.Count > 0)
+                {
+                    m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                    onValueChanged.Invoke(m_Value);
+                }
+            }
+        }
+
+        public void ClearOptions()
+        {
+            m_Options.Clear();
+            m_Value = 0;
+        }
+
+        public void AddOptions(List<string> options) => options.ForEach(o => m_Options.Add(new OptionData(o)));
+
+        public void AddOptions(List<OptionData> options) => m_Options.AddRange(options);
+    }
+
+    public class InputField : Selectable
+    {
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
+        [SerializeField] private string m_Text = "";
+
+        [field: SerializeField] public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+
+        [field: SerializeField] public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+
+        public bool isFocused { get; private set; }
+
+        public string text
+        {
+            get => m_Text;
+            set
+            {
+                if (m_Text != (value ?? ""))
+                {
+                    m_Text = value ?? "";
+                    onValueChanged.Invoke(m_Text);
+                }
+            }
+        }
+
+        public void ActivateInputField() => isFocused = true;
+
+        public void DeactivateInputField() => isFocused = false;
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        public float minValue;
+        public float maxValue = 1f;
+        public bool wholeNumbers;
+        [SerializeField] private float m_Value;
+
+        [field: SerializeField] public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
+        public float value
+        {
+            get => m_Value;
+            set
+            {
+                float clamped = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                if (clamped != m_Value)
+                {
+                    m_Value = clamped;
+                    onValueChanged.Invoke(clamped);
+                }
+            }
+        }
+
+        public void SetValueWithoutNotify(float input) => m_Value = Mathf.Clamp(input, minValue, maxValue);
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class ScrollRect : MonoBehaviour
+    {
+        public RectTransform content;
+        public float verticalNormalizedPosition;
+        public float horizontalNormalizedPosition;
+    }
+}

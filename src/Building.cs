@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Building : AbstractEntity
@@ -7,10 +6,11 @@ public class Building : AbstractEntity
 
     public string nameKey;
     public string descriptionKey;
+    public int level = 1;
 
     public int GetLevel()
     {
-        throw new NotImplementedException();
+        return level;
     }
 
     public Sprite GetIconBuilding()

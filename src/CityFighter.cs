@@ -1,8 +1,10 @@
-using System;
+using Reborn.Core;
 
 public class CityFighter : AbstractEntity
 {
-    public FighterData Data { get; private set; }
+    private const int TRAINING_LOSS_WARNING_HOURS = 24;
+
+    public FighterData Data { get; set; }
 
     public string GetGladiatorName()
     {
@@ -11,6 +13,6 @@ public class CityFighter : AbstractEntity
 
     public bool IsTrainingLossNear()
     {
-        throw new NotImplementedException();
+        return Data.training > 0 && TimeManager.Instance.GetServerTime().AddHours(TRAINING_LOSS_WARNING_HOURS) >= Data.trainingLossDate;
     }
 }

@@ -26,6 +26,6 @@ public class CityHud : MonoBehaviour
 
     public void OpenPendingGiftsRewardsWindow(RewardsRegistry _registry)
     {
-        throw new NotImplementedException();
+        pendingGiftsRewardsWindow.Open(_registry);
     }
 }

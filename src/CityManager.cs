@@ -5,8 +5,8 @@ public class CityManager : MonoBehaviour
 {
     public static CityManager Instance { get; private set; }
 
-    public FSMStateMachine Fsm { get; private set; }
-    public FSMState minigameState;
+    public FSMStateMachine Fsm { get; private set; } = new FSMStateMachine();
+    public FSMState minigameState = new FSMState("Minigame");
 
     void Awake()
     {

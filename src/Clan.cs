@@ -3,6 +3,8 @@ using System;
 [Serializable]
 public class Clan
 {
+    private static readonly int[] levelThresholds = { 0, 1000, 3000, 6000, 10000, 15000 };
+
     public static Clan Current { get; set; }
 
     public static bool HasClan
@@ -21,6 +23,11 @@ public class Clan
 
     public static int CalculateLevel(int _xp)
     {
-        throw new NotImplementedException();
+        int level = 0;
+        while (level < levelThresholds.Length && _xp >= levelThresholds[level])
+        {
+            level++;
+        }
+        return level;
     }
 }

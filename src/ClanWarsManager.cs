@@ -1,4 +1,5 @@
 using System;
+using Reborn.Core;
 using UnityEngine;
 
 public class ClanWarsManager : MonoBehaviour
@@ -9,7 +10,11 @@ public class ClanWarsManager : MonoBehaviour
     public ClanWarDetails.WarTeamData EnemyTeam { get; set; }
     public int MyTeamScore { get; set; }
     public int EnemyTeamScore { get; set; }
+    public int MyTeamScorePerSampleTime { get; set; }
+    public int EnemyTeamScorePerSampleTime { get; set; }
     public ClanWarState ClanWarState { get; set; }
+    public DateTime WarStartDate { get; set; }
+    public DateTime WarEndDate { get; set; }
 
     void Awake()
     {
@@ -26,16 +31,16 @@ public class ClanWarsManager : MonoBehaviour
 
     public int GetScoresPerSampleTime(bool _myTeam)
     {
-        throw new NotImplementedException();
+        return _myTeam ? MyTeamScorePerSampleTime : EnemyTeamScorePerSampleTime;
     }
 
     public double TimeLeftInSeconds()
     {
-        throw new NotImplementedException();
+        return (WarEndDate - TimeManager.Instance.GetServerTime()).TotalSeconds;
     }
 
     public double TimePreviewLeftInSeconds()
     {
-        throw new NotImplementedException();
+        return (WarStartDate - TimeManager.Instance.GetServerTime()).TotalSeconds;
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class DeveloperMenu : MonoBehaviour
@@ -21,6 +20,7 @@ public class DeveloperMenu : MonoBehaviour
 
     public void ConfigureGameFSMBeforeExitting()
     {
-        throw new NotImplementedException();
+        GameFSM.Instance.fsm.ChangeState(GameFSM.Instance.cityState);
+        gameObject.SetActive(false);
     }
 }

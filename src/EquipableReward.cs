@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class EquipableReward : RewardSO
@@ -7,21 +6,24 @@ public class EquipableReward : RewardSO
 
     public override void ApplyReward(RewardCollection _reward, string _context)
     {
-        throw new NotImplementedException();
+        for (int i = 0; i < _reward.quantity; i++)
+        {
+            GameFSM.gameData.equipables.Add(GetResourcesPath());
+        }
     }
 
     public override string CanApplyReward(RewardCollection _reward, bool _force = false)
     {
-        throw new NotImplementedException();
+        return itemPrefab == null ? RebornLocalization.Get("REWARD_ITEM_MISSING") : null;
     }
 
     public override AudioClip GetAudioClip()
     {
-        throw new NotImplementedException();
+        return Resources.Load<AudioClip>(ResourceReward.REWARD_SOUND_PATH);
     }
 
     public override string GetResourcesPath()
     {
-        throw new NotImplementedException();
+        return "Items/Equipables/" + itemPrefab.name;
     }
 }

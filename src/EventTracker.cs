@@ -1,4 +1,5 @@
-using System;
+using System.Collections.Generic;
+using DeltaDNA;
 using UnityEngine;
 
 public class EventTracker : MonoBehaviour
@@ -26,21 +27,21 @@ public class EventTracker : MonoBehaviour
 
     public void ProductViewed(BravoShopItem _item)
     {
-        throw new NotImplementedException();
+        DDNA.Instance.RecordEvent("productViewed", new Dictionary<string, object> { { "productName", _item.inGameItemName } });
     }
 
     public void AddResource(ResourceTypes _type, int _amount, ResourcesEventsTypes _eventType, string _context)
     {
-        throw new NotImplementedException();
+        DDNA.Instance.RecordEvent("addResource", new Dictionary<string, object> { { "resourceType", _type.ToString() }, { "amount", _amount }, { "eventType", _eventType.ToString() }, { "context", _context } });
     }
 
     public void purchaseVerification(string _verificationMsg)
     {
-        throw new NotImplementedException();
+        DDNA.Instance.RecordEvent("purchaseVerification", new Dictionary<string, object> { { "verificationMsg", _verificationMsg } });
     }
 
     public void UIInteraction(string _screen, string _element, string _action)
     {
-        throw new NotImplementedException();
+        DDNA.Instance.RecordEvent("uiInteraction", new Dictionary<string, object> { { "UIName", _screen }, { "UILocation", _element }, { "UIAction", _action } });
     }
 }

@@ -1,9 +1,14 @@
-using System;
+using UnityEngine;
+using UnityEngine.UI;
 
 public class FENLAREXEmptySlot : FENLAREXSlotUI
 {
+    public GameObject lockPanel;
+    public Text unlockText;
+
     public void Initialize(bool _locked, string _text)
     {
-        throw new NotImplementedException();
+        lockPanel.SetActive(_locked);
+        unlockText.text = _text;
     }
 }

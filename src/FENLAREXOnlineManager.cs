@@ -10,6 +10,8 @@ public class FENLAREXOnlineManager : MonoBehaviour
     public static FENLAREXOnlineManager Instance { get; private set; }
     public static bool PerformingMaintenance { get; set; }
 
+    private event Action<OrbDonation> OnOrbsRecieved;
+
     void Awake()
     {
         Instance = this;
@@ -35,6 +37,7 @@ public class FENLAREXOnlineManager : MonoBehaviour
                 {
                     TimeManager.Instance.SetServerTime(DateTimeOffset.FromUnixTimeMilliseconds(serverTime.Value).UtcDateTime);
                 }
+                GameSparksManager.GetPlayerMessages<OrbDonation>(OnOrbDonationsRead);
             }
             _callback(!_response.HasErrors);
         });
@@ -42,41 +45,84 @@ public class FENLAREXOnlineManager : MonoBehaviour
 
     public void FindClanById(string _clanId, Action<List<Clan>, bool> _callback)
     {
-        throw new NotImplementedException();
+        new LogEventRequest().SetEventKey("FindClanById").SetEventAttribute("teamId", _clanId).Send((LogEventResponse _response) =>
+        {
+            List<Clan> clans = new List<Clan>();
+            if (!_response.HasErrors)
+            {
+                foreach (var entry in _response.ScriptData.GetGSDataList("clans"))
+                {
+                    clans.Add(FENLAREXSerializator<Clan>.Deserialize(entry.JSON, null));
+                }
+            }
+            _callback(clans, !_response.HasErrors);
+        });
     }
 
     public void AddRecievedOrbsCallback(Action<OrbDonation> _callback)
     {
-        throw new NotImplementedException();
+        OnOrbsRecieved += _callback;
+    }
+
+    private void OnOrbDonationsRead(List<OrbDonation> _donations, bool _success)
+    {
+        foreach (OrbDonation donation in _donations)
+        {
+            if (OnOrbsRecieved != null)
+            {
+                OnOrbsRecieved(donation);
+            }
+        }
     }
 
     public void ConsumeMessage(string _messageId, Action<bool> _callback)
     {
-        throw new NotImplementedException();
+        new LogEventRequest().SetEventKey("ConsumeMessage").SetEventAttribute("messageId", _messageId).Send(_response => _callback(!_response.HasErrors));
     }
 
     public void ConsumeMessage(long _timestamp, string _messageType, Action<bool> _callback)
     {
-        throw new NotImplementedException();
+        new LogEventRequest().SetEventKey("ConsumeMessage").SetEventAttribute("timestamp", _timestamp).SetEventAttribute("messageType", _messageType).Send(_response => _callback(!_response.HasErrors));
     }
 
     public void SendOnlineMessage(OnlineMessage _message, Action<LogEventResponse> _callback)
     {
-        throw new NotImplementedException();
+        new LogEventRequest().SetEventKey("SendOnlineMessage").SetEventAttribute("message", Newtonsoft.Json.JsonConvert.SerializeObject(_message)).Send(_callback);
     }
 
     public void InitializePushNotifications(string _token)
     {
-        throw new NotImplementedException();
+        new LogEventRequest().SetEventKey("RegisterPushToken").SetEventAttribute("token", _token).Send(null);
     }
 
     public void GetEventOffer(OnlineOfferDefinition.TierCategory _tier, Action<LogEventResponse, OnlineOfferDefinition> _callback)
     {
-        throw new NotImplementedException();
+        new LogEventRequest().SetEventKey("GetEventOffer").SetEventAttribute("tier", (int)_tier).Send((LogEventResponse _response) =>
+        {
+            OnlineOfferDefinition offer = null;
+            var data = _response.ScriptData?.GetGSData("offer");
+            if (data != null)
+            {
+                offer = FENLAREXSerializator<OnlineOfferDefinition>.Deserialize(data.JSON, null);
+            }
+            _callback(_response, offer);
+        });
     }
 
     public void GetCollection<T>(string _collectionName, Action<LogEventResponse, List<T>> _callback)
     {
-        throw new NotImplementedException();
+        new LogEventRequest().SetEventKey("GetCollection").SetEventAttribute("collection", _collectionName).Send((LogEventResponse _response) =>
+        {
+            List<T> items = new List<T>();
+            var entries = _response.ScriptData?.GetGSDataList(_collectionName);
+            if (entries != null)
+            {
+                foreach (var entry in entries)
+                {
+                    items.Add(FENLAREXSerializator<T>.Deserialize(entry.JSON, null));
+                }
+            }
+            _callback(_response, items);
+        });
     }
 }

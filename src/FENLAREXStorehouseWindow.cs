@@ -114,13 +114,6 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow
                 break;
         }
 
-        // This runs after the switch for every category, so overflow items are appended and
-        // endIndex becomes lastLevelIdx even for category 1; for category 0 the overflow list is
-        // appended a second time.
-        consumablesAmount = itemsToLoad.Count; 
-        itemsToLoad.AddRange(GameFSM.gameData.inventoryConsumable.GetAllOverflowItems());
-        endIndex = lastLevelIdx;
-
         //Update capacity text
         RefreshCapacityText();
 

@@ -1,10 +1,11 @@
-using System;
 using UnityEngine;
 
 public class FighterEquipment : MonoBehaviour
 {
-    public object GetItem(SlotType _slot)
+    public GameObject[] items;
+
+    public GameObject GetItem(SlotType _slot)
     {
-        throw new NotImplementedException();
+        return items[(int)_slot];
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Reborn.Characters
@@ -13,9 +14,12 @@ namespace Reborn.Characters
             public int unlockGroup;
         }
 
+        public int[] requiredHqLevels;
+        public List<UnlockGroupSerializableContent> unlockGroups = new List<UnlockGroupSerializableContent>();
+
         public int RequiredHqLevel(int _unlockGroup)
         {
-            throw new NotImplementedException();
+            return requiredHqLevels[_unlockGroup];
         }
     }
 }

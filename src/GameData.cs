@@ -17,10 +17,11 @@ public class GameData
     public int hqLevel = 1;
     public ShopOffer currentOffer;
     public List<RewardsRegistry> pendingRewards = new List<RewardsRegistry>();
+    public List<string> equipables = new List<string>();
 
     public bool GetImVIP()
     {
-        throw new NotImplementedException();
+        return subscriptionExpirationDate > Reborn.Core.TimeManager.Instance.GetServerTime();
     }
 
     public int GetHqLevel()
@@ -30,22 +31,40 @@ public class GameData
 
     public int GetFightersTweakedMetalevel()
     {
-        throw new NotImplementedException();
+        if (fighters.Count == 0)
+        {
+            return 0;
+        }
+
+        int sum = 0;
+        foreach (FighterData fighter in fighters)
+        {
+            sum += fighter.GetMetaLevel();
+        }
+        return sum / fighters.Count;
     }
 
     public bool UpdateSubscriptionExpirationDate(DateTime _expirationDate)
     {
-        throw new NotImplementedException();
+        if (_expirationDate <= subscriptionExpirationDate)
+        {
+            return false;
+        }
+
+        subscriptionExpirationDate = _expirationDate;
+        return true;
     }
 
     public void RegisterPurchase(string _itemName)
     {
-        throw new NotImplementedException();
+        int count;
+        purchases.TryGetValue(_itemName, out count);
+        purchases[_itemName] = count + 1;
     }
 
     public bool IsAPayingUser()
     {
-        throw new NotImplementedException();
+        return purchases.Count > 0;
     }
 
     public void ClearConsumableRecoverItems()
@@ -55,12 +74,17 @@ public class GameData
 
     public void CheckOffers(DateTime _serverTime)
     {
-        throw new NotImplementedException();
+        if (offerExpireDate < _serverTime)
+        {
+            offerAvailable = false;
+        }
     }
 
     public void SetNewOffer(ShopOffer _offer)
     {
-        throw new NotImplementedException();
+        currentOffer = _offer;
+        offerExpireDate = _offer.expiredDate;
+        offerAvailable = true;
     }
 
     public void StorePendingReward(RewardsRegistry _registry)

@@ -26,6 +26,8 @@ public class GameFSM : MonoBehaviour
     public FSMState worldMapState = new FSMState("WorldMap");
     public FSMState clanWarsState = new FSMState("ClanWars");
     public FSMState multiplayerCombatState = new FSMState("MultiplayerCombat");
+    public bool tutorialActive;
+    private float skipInitializationUntil;
 
     public HelpShiftManager HelpShiftProperty
     {
@@ -41,6 +43,10 @@ public class GameFSM : MonoBehaviour
 
     void Start()
     {
+        if (FENLAREXResourcesManager.Instance != null)
+        {
+            FENLAREXResourcesManager.Instance.Initialize(gameData);
+        }
         if (completeBootOnStart)
         {
             CompleteInitBoostrap();
@@ -67,12 +73,21 @@ public class GameFSM : MonoBehaviour
 
     public bool IsTutorialActive()
     {
-        throw new NotImplementedException();
+        return tutorialActive;
     }
 
     public void SkipInitializationWhenReturningFromBackground(int _seconds)
     {
-        throw new NotImplementedException();
+        skipInitializationUntil = Time.realtimeSinceStartup + _seconds;
+    }
+
+    void OnApplicationPause(bool _paused)
+    {
+        if (!_paused && fsm.GetCurrentState() != loadingState && Time.realtimeSinceStartup >= skipInitializationUntil)
+        {
+            fsm.ChangeState(loadingState);
+            CompleteInitBoostrap();
+        }
     }
 
     public void CompleteInitBoostrap()
@@ -91,8 +106,11 @@ public class GameFSM : MonoBehaviour
         });
     }
 
+    public string RivalUserId { get; private set; }
+
     public void GoToMultiplayerCombat(MultiplayerEvent _event, MatchDifficulties _difficulty, string _rivalUserId, object _rivalData, bool _isDeveloperFight)
     {
-        throw new NotImplementedException();
+        RivalUserId = _rivalUserId;
+        fsm.ChangeState(multiplayerCombatState);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using GameSparks.Api.Requests;
 using UnityEngine;
 
 public partial class GameSparksManager : MonoBehaviour
@@ -7,5 +8,10 @@ public partial class GameSparksManager : MonoBehaviour
     private sealed partial class ss<T> where T : class
     {
         internal Action<List<T>, bool> callback;
+    }
+
+    public static void GetPlayerMessages<T>(Action<List<T>, bool> _callback) where T : class
+    {
+        new LogEventRequest().SetEventKey("GetPlayerMessages").Send(new ss<T> { callback = _callback }.elt);
     }
 }

@@ -3,4 +3,6 @@ using System;
 [Serializable]
 public class GenericLootInfo
 {
+    public RewardCollectionMonobehavior item;
+    public int metalevel;
 }

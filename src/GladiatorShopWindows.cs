@@ -1,12 +1,18 @@
-using System;
+using UnityEngine;
 
 public class GladiatorShopWindows : FENLAREXWindow
 {
     public static GladiatorShopWindows Instance { get; private set; }
 
+    public GameObject subscriptionInfoWindow;
+    public RebornButton subscribeButton;
+
+    private BravoShopItem subscriptionItem;
+
     protected override void Awake()
     {
         Instance = this;
+        subscribeButton.OnClickEvent += Subscribe;
         base.Awake();
     }
 
@@ -20,6 +26,13 @@ public class GladiatorShopWindows : FENLAREXWindow
 
     public void OpenSubscriptionInoWindow(BravoShopItem _item)
     {
-        throw new NotImplementedException();
+        subscriptionItem = _item;
+        subscriptionInfoWindow.SetActive(true);
+    }
+
+    void Subscribe(GameObject _source)
+    {
+        subscriptionInfoWindow.SetActive(false);
+        subscriptionItem.Buy();
     }
 }

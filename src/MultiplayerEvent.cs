@@ -1,22 +1,31 @@
 using System;
+using Reborn.Core;
 
 [Serializable]
 public class MultiplayerEvent
 {
     public string eventNameKey;
+    public DateTime startDate;
+    public float seasonDays;
+    public int maxSeasons = 1;
 
     public int GetMaxSeasons(UserInfo _userInfo)
     {
-        throw new NotImplementedException();
+        return maxSeasons;
     }
 
     public DateTime GetNextEndOfSeason()
     {
-        throw new NotImplementedException();
+        DateTime end = startDate;
+        for (int season = 0; season < maxSeasons && HasExpired(end); season++)
+        {
+            end = end.AddDays(seasonDays);
+        }
+        return end;
     }
 
     public bool HasExpired(DateTime _date)
     {
-        throw new NotImplementedException();
+        return _date <= TimeManager.Instance.GetServerTime();
     }
 }

@@ -1,10 +1,12 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class MultiplayerEventsController : MonoBehaviour
 {
     public static MultiplayerEventsController Instance { get; private set; }
+
+    public List<MultiplayerEvent> localEvents = new List<MultiplayerEvent>();
+    public MultiplayerEvent[] cachedServerEvents;
 
     void Awake()
     {
@@ -21,11 +23,11 @@ public class MultiplayerEventsController : MonoBehaviour
 
     public List<MultiplayerEvent> GetAllLocalEvents()
     {
-        throw new NotImplementedException();
+        return localEvents;
     }
 
     public MultiplayerEvent[] GetCachedEventsFromServer()
     {
-        throw new NotImplementedException();
+        return cachedServerEvents;
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using Newtonsoft.Json;
 
 public class OnlineGiftMessageSO : OnlineMessagesSO
 {
@@ -6,6 +6,6 @@ public class OnlineGiftMessageSO : OnlineMessagesSO
 
     public override string GenerateJson()
     {
-        throw new NotImplementedException();
+        return JsonConvert.SerializeObject(new { chestModelPath = this.chestModelPath });
     }
 }

@@ -242,8 +242,7 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads the message folder under Application.dataPath, so it needs that folder on disk; the
-	/// file names found here are not turned into assets.
+	/// Reads the message folder under Application.dataPath, so it needs that folder on disk.
 	/// </summary>
 	public void GetMessages()
 	{
@@ -260,6 +259,7 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 
 			if (assetsIndex > 0)
 				localPath2 += fileName.Substring(assetsIndex);
+			messagesList.Add(UnityEditor.AssetDatabase.LoadAssetAtPath<OnlineMessagesSO>(localPath2));
 		}
 
 		// Replaces the array assigned in the inspector with one built from messagesList.

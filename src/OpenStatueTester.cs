@@ -27,6 +27,7 @@ public class OpenStatueTester : MonoBehaviour
 				
                 fighterTypeAmounts[fighterData.type]++;
             }
+            Debug.Log(string.Join(", ", fighterTypeAmounts));
 		}
 	}
 }

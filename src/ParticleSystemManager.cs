@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class ParticleSystemManager : MonoBehaviour
@@ -20,6 +19,6 @@ public class ParticleSystemManager : MonoBehaviour
 
     public void Emit(GameObject _prefab, Vector3 _position)
     {
-        throw new NotImplementedException();
+        Instantiate(_prefab, _position, Quaternion.identity);
     }
 }

@@ -1,9 +1,10 @@
-using System;
-
 public class PendingGiftsRewardsWindow : FENLAREXWindow
 {
+    public RewardsRegistry Registry { get; private set; }
+
     public void Open(RewardsRegistry _registry)
     {
-        throw new NotImplementedException();
+        Registry = _registry;
+        Open();
     }
 }

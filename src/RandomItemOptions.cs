@@ -1,6 +1,6 @@
 public class RandomItemOptions
 {
-    private readonly Rarity rarity;
+    public readonly Rarity rarity;
     private readonly object extraCondition;
 
     public RandomItemOptions(Rarity _rarity, object _extraCondition)

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class RandomReward
@@ -8,6 +8,18 @@ public class RandomReward
 
     public RewardCollectionMonobehavior GetReward(int _metalevel, RandomItemOptions _options)
     {
-        throw new NotImplementedException();
+        if (table == null)
+        {
+            return null;
+        }
+        List<RewardCollectionMonobehavior> candidates = new List<RewardCollectionMonobehavior>();
+        foreach (GenericLootInfo info in table.GetComponent<GenericLootTable<GenericLootInfo>>().lootItems)
+        {
+            if (info.metalevel <= _metalevel && (_options.rarity == Rarity.NONE || info.item.GetRarity() == _options.rarity))
+            {
+                candidates.Add(info.item);
+            }
+        }
+        return candidates.Count > 0 ? candidates[Random.Range(0, candidates.Count)] : null;
     }
 }

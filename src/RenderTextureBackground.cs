@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,11 +7,15 @@ public class RenderTextureBackground : MonoBehaviour
 
     public void WindowOpened(Texture _lastRenderTexture)
     {
-        throw new NotImplementedException();
+        if (_lastRenderTexture != null)
+        {
+            imageRT.texture = _lastRenderTexture;
+        }
+        imageRT.enabled = true;
     }
 
     public void DisableRenderTexture()
     {
-        throw new NotImplementedException();
+        imageRT.enabled = false;
     }
 }

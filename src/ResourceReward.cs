@@ -1,27 +1,28 @@
-using System;
 using UnityEngine;
 
 public class ResourceReward : RewardSO
 {
+    public const string REWARD_SOUND_PATH = "Sounds/Reward";
+
     public ResourceTypes type;
 
     public override void ApplyReward(RewardCollection _reward, string _context)
     {
-        throw new NotImplementedException();
+        FENLAREXResourcesManager.Instance.TryAdd(type, _reward.quantity);
     }
 
     public override string CanApplyReward(RewardCollection _reward, bool _force = false)
     {
-        throw new NotImplementedException();
+        return null;
     }
 
     public override AudioClip GetAudioClip()
     {
-        throw new NotImplementedException();
+        return Resources.Load<AudioClip>(REWARD_SOUND_PATH);
     }
 
     public override string GetResourcesPath()
     {
-        throw new NotImplementedException();
+        return name;
     }
 }

@@ -3,6 +3,4 @@ using System;
 [Serializable]
 public class ResourcesOptions<T>
 {
-    public T type;
-    public int capacity;
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 [Serializable]
 public class RewardsRegistry
@@ -7,24 +8,39 @@ public class RewardsRegistry
     public bool rewardExist;
     public bool isAGift;
     public string msg;
+    public List<RewardCollection> rewards = new List<RewardCollection>();
 
     public void RegisterReward(RewardCollection _reward)
     {
-        throw new NotImplementedException();
+        rewards.Add(_reward);
     }
 
     public void RegisterFixedRewardsHelper(RewardCollection[] _rewards)
     {
-        throw new NotImplementedException();
+        foreach (RewardCollection reward in _rewards)
+        {
+            if (reward != null)
+            {
+                RegisterReward(reward);
+            }
+        }
     }
 
-    public int GetTotalNumberOfRewards(bool _flag)
+    public int GetTotalNumberOfRewards(bool _countResources)
     {
-        throw new NotImplementedException();
+        int count = 0;
+        foreach (RewardCollection reward in rewards)
+        {
+            if (_countResources || !(reward.rewardType is ResourceReward))
+            {
+                count++;
+            }
+        }
+        return count;
     }
 
     public void StoreInPendingRewards()
     {
-        throw new NotImplementedException();
+        GameFSM.gameData.StorePendingReward(this);
     }
 }

@@ -1,10 +1,15 @@
-using System;
 using UnityEngine;
 
 public class ScrollAutoHideElement : MonoBehaviour
 {
+    public RectTransform viewport;
+
     public void ForceRefresh()
     {
-        throw new NotImplementedException();
+        bool visible = Mathf.Abs(transform.position.y - viewport.position.y) <= viewport.sizeDelta.y;
+        foreach (Transform child in transform)
+        {
+            child.gameObject.SetActive(visible);
+        }
     }
 }

@@ -1,10 +1,12 @@
-using System;
 using UnityEngine;
 
 public class SkillScriptableObject : ScriptableObject
 {
     public Sprite spriteIcon;
     public string nameKey;
+    public string descriptionKey;
+    public int baseValue;
+    public int valuePerLevel;
 
     public string ID()
     {
@@ -13,6 +15,6 @@ public class SkillScriptableObject : ScriptableObject
 
     public string GetLocalizedDescriptionWithValues(int _level)
     {
-        throw new NotImplementedException();
+        return RebornLocalization.Get(descriptionKey, (baseValue + valuePerLevel * _level).ToString());
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class SoundManager : MonoBehaviour
@@ -28,6 +27,18 @@ public class SoundManager : MonoBehaviour
 
     public void Play2DSound(AudioClip _clip, SoundMangerAudiomixers _mixer = SoundMangerAudiomixers.Effects)
     {
-        throw new NotImplementedException();
+        Transform mixer = transform.Find(_mixer.ToString());
+        AudioSource source;
+        if (mixer == null)
+        {
+            source = new GameObject(_mixer.ToString()).AddComponent<AudioSource>();
+            source.transform.SetParent(transform, false);
+        }
+        else
+        {
+            source = mixer.GetComponent<AudioSource>();
+        }
+        source.clip = _clip;
+        source.Play();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class StatueSO : RewardSO
@@ -7,21 +8,25 @@ public class StatueSO : RewardSO
 
     public override void ApplyReward(RewardCollection _reward, string _context)
     {
-        throw new NotImplementedException();
+        List<FighterTypes> allowedTypes = new List<FighterTypes>((FighterTypes[])Enum.GetValues(typeof(FighterTypes)));
+        for (int i = 0; i < _reward.quantity; i++)
+        {
+            GameFSM.gameData.fighters.Add(FighterManager.Instance.GetRandomStatueFighter(this, GameFSM.gameData.GetHqLevel(), allowedTypes));
+        }
     }
 
     public override string CanApplyReward(RewardCollection _reward, bool _force = false)
     {
-        throw new NotImplementedException();
+        return null;
     }
 
     public override AudioClip GetAudioClip()
     {
-        throw new NotImplementedException();
+        return Resources.Load<AudioClip>(ResourceReward.REWARD_SOUND_PATH);
     }
 
     public override string GetResourcesPath()
     {
-        throw new NotImplementedException();
+        return "Statues/" + name;
     }
 }

@@ -6,6 +6,9 @@ namespace Reborn.TaskManaging
     {
         public T type;
         public Status status;
+        public TaskProperties<T> properties;
+        public AbstractEntity target;
+        public DateTime endDate;
 
         public static string GetFormatedDate(float _seconds)
         {
@@ -32,12 +35,12 @@ namespace Reborn.TaskManaging
 
         public DateTime GetLocalEndDate()
         {
-            throw new NotImplementedException();
+            return endDate.ToLocalTime();
         }
 
         public AbstractEntity GetTarget()
         {
-            throw new NotImplementedException();
+            return target;
         }
     }
 }

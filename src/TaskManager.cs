@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,6 +20,18 @@ namespace Reborn.TaskManaging
             if (Instance == this)
             {
                 Instance = null;
+            }
+        }
+
+        void Update()
+        {
+            foreach (KeyValuePair<string, Task<T>> entry in new List<KeyValuePair<string, Task<T>>>(activeTasks))
+            {
+                if (entry.Value.status == Status.RUNNING && entry.Value.GetLocalEndDate() <= DateTime.Now)
+                {
+                    activeTasks.Remove(entry.Key);
+                    entry.Value.properties.DoTaskAction(entry.Value);
+                }
             }
         }
 

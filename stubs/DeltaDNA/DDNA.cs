@@ -27,7 +27,7 @@ namespace DeltaDNA
             Dictionary<string, object> response;
             if (!responses.TryGetValue(_engagement.DecisionPoint, out response) || response == null)
             {
-                response = new Dictionary<string, object>();
+                response = new Dictionary<string, object> { { "parameters", new Dictionary<string, object>() } };
             }
             _callback?.Invoke(response);
         }

@@ -13,6 +13,7 @@ namespace Helpshift
         public string UserIdentifier;
         public Dictionary<string, object> MetaData;
         public int NotificationCount;
+        public int NotificationCountRequests;
         public readonly List<string> ShownScreens = new List<string>();
 
         public static HelpshiftSdk getInstance() => instance;
@@ -25,6 +26,7 @@ namespace Helpshift
             instance.UserIdentifier = null;
             instance.MetaData = null;
             instance.NotificationCount = 0;
+            instance.NotificationCountRequests = 0;
             instance.ShownScreens.Clear();
         }
 
@@ -73,6 +75,10 @@ namespace Helpshift
             ShownScreens.Add("section:" + _sectionId);
         }
 
-        public int getNotificationCount(bool _isAsync) => NotificationCount;
+        public int getNotificationCount(bool _isAsync)
+        {
+            NotificationCountRequests++;
+            return NotificationCount;
+        }
     }
 }

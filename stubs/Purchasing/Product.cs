@@ -3,12 +3,14 @@ namespace UnityEngine.Purchasing
 {
     public class ProductDefinition
     {
-        public ProductDefinition(string _id)
+        public ProductDefinition(string _id, ProductType _type = ProductType.Consumable)
         {
             id = _id;
+            type = _type;
         }
 
         public string id { get; }
+        public ProductType type { get; }
     }
 
     public class ProductMetadata
@@ -37,6 +39,7 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; }
         public string receipt { get; internal set; }
         public string transactionID { get; internal set; }
+        public System.DateTime expireDate { get; internal set; }
 
         public bool hasReceipt => !string.IsNullOrEmpty(receipt);
     }

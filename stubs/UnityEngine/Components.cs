@@ -55,6 +55,16 @@ namespace UnityEngine
         public Texture2D(int width, int height)
         {
         }
+
+        private byte[] image;
+
+        public bool LoadImage(byte[] data)
+        {
+            image = data;
+            return true;
+        }
+
+        public byte[] EncodeToPNG() => image;
     }
 
     public class RenderTexture : Texture

@@ -22,6 +22,7 @@ public abstract class GameTest
         EtceteraAndroid.Reset();
         GoogleCloudMessagingManager.Reset();
         Advertisement.Reset();
+        UnityEngine.Purchasing.StoreStandIn.Reset();
         FENLAREXWindow.Reset();
         FENLAREXOnlineManager.PerformingMaintenance = false;
         GameFSM.gameData = new GameData();

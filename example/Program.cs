@@ -11,6 +11,13 @@ public static class Program
         boot.AddComponent<SaveGameManager>();
         boot.AddComponent<TimeManager>();
         boot.AddComponent<FENLAREXOnlineManager>();
+        boot.AddComponent<FENLAREXResourcesManager>();
+        boot.AddComponent<FENLAREXTaskManager>();
+        boot.AddComponent<LocalNotificationsManager>();
+        boot.AddComponent<HelpShiftManager>();
+        boot.AddComponent<FENLAREXAdsManager>();
+        boot.AddComponent<EventTracker>();
+        boot.AddComponent<SoundManager>();
         GameFSM gameFSM = boot.AddComponent<GameFSM>();
 
         gameFSM.fsm.OnStateChange += (_old, _new) => Console.WriteLine("FSM state: " + _new);

@@ -9,7 +9,7 @@ public class ResourcesTests : GameTest
 {
     const string Listing = "{\"scriptData\":{\"result\":[" +
         "{\"_id\":{\"$oid\":\"d1\"},\"type\":\"OrbDonation\",\"form\":{\"orbColor\":\"blue\",\"orbsDonated\":5}}," +
-        "{\"type\":\"OrbDonation\",\"form\":{\"timestamp\":1234,\"orbColor\":\"green\",\"orbsDonated\":3}}," +
+        "{\"_id\":{},\"type\":\"OrbDonation\",\"form\":{\"timestamp\":1234,\"orbColor\":\"green\",\"orbsDonated\":3}}," +
         "{\"_id\":{\"$oid\":\"d2\"},\"type\":\"OrbDonation\",\"consumed\":true,\"form\":{\"orbColor\":\"pink\",\"orbsDonated\":9}}," +
         "{\"_id\":{\"$oid\":\"m1\"},\"type\":\"OnlineMessage\",\"seen\":true,\"consumed\":true,\"form\":{\"extra\":\"{\\\"titleKey\\\":\\\"HELLO\\\"}\"}}," +
         "{\"_id\":{\"$oid\":\"a1\"},\"type\":\"AdminChanges\",\"form\":{\"gems\":0,\"fame\":-1,\"gold\":40}}," +

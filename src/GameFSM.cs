@@ -98,6 +98,10 @@ public class GameFSM : MonoBehaviour
             {
                 return;
             }
+            if (HelpShiftProperty != null)
+            {
+                HelpShiftProperty.Inititialize();
+            }
             if (OnOnlineInitialized != null)
             {
                 OnOnlineInitialized();

@@ -14,12 +14,14 @@ public class StartTests : GameTest
         void Announce() { seen.Add("online"); }
         GameFSM fsm = Make<GameFSM>(f => f.fsm.OnStateChange += (_old, _new) => seen.Add(_new.name), null);
         fsm.gameObject.AddComponent<FENLAREXOnlineManager>();
+        fsm.gameObject.AddComponent<HelpShiftManager>();
         Assert.Equal(GameFSM.GameStates.Loading, fsm.ActualGameState());
         Engine.Frame();
         GameFSM.OnOnlineInitialized -= Announce;
         Assert.Equal(new[] { "Loading", "online", "City" }, seen);
         Assert.Equal(GameFSM.GameStates.City, fsm.ActualGameState());
         Assert.Equal("local-player", GameFSM.userSaveGame.GetUserInfo().GetUserId(false));
+        Assert.Equal("local-player", Helpshift.HelpshiftSdk.getInstance().UserIdentifier);
     }
 
     [Fact]

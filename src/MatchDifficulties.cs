@@ -1,5 +1,4 @@
 public enum MatchDifficulties
 {
-    NORMAL,
-    HARD
+    NORMAL
 }

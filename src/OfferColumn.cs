@@ -5,9 +5,22 @@ public class OfferColumn : MonoBehaviour
 {
     public event Action OnOfferPurchase;
 
-    public void OfferPurchased()
+    void OnEnable()
     {
-        if (OnOfferPurchase != null)
+        ShopManager.Instance.OnGHPurchaseSuccesfull += ShopManager_OnGHPurchaseSuccesfull;
+    }
+
+    void OnDisable()
+    {
+        if (ShopManager.Instance != null)
+        {
+            ShopManager.Instance.OnGHPurchaseSuccesfull -= ShopManager_OnGHPurchaseSuccesfull;
+        }
+    }
+
+    private void ShopManager_OnGHPurchaseSuccesfull(BravoShopItem _item, bool _isValid, string _receipt, string _signature, string _transactionId)
+    {
+        if (_item.isOffer && OnOfferPurchase != null)
         {
             OnOfferPurchase();
         }

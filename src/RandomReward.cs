@@ -8,10 +8,6 @@ public class RandomReward
 
     public RewardCollectionMonobehavior GetReward(int _metalevel, RandomItemOptions _options)
     {
-        if (table == null)
-        {
-            return null;
-        }
         List<RewardCollectionMonobehavior> candidates = new List<RewardCollectionMonobehavior>();
         foreach (GenericLootInfo info in table.GetComponent<GenericLootTable<GenericLootInfo>>().lootItems)
         {

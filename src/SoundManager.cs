@@ -4,9 +4,7 @@ public class SoundManager : MonoBehaviour
 {
     public enum SoundMangerAudiomixers
     {
-        Master,
         UI,
-        Music,
         Effects
     }
 

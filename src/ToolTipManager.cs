@@ -2,9 +2,6 @@ public class ToolTipManager
 {
     public enum TOOLTIP_POSITION
     {
-        TOP,
-        BOTTOM,
-        LEFT,
-        RIGHT
+        TOP
     }
 }

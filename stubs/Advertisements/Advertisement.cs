@@ -26,14 +26,8 @@ namespace UnityEngine.Advertisements
 
         public static bool isInitialized { get; private set; }
 
-        public static string GameId { get; private set; }
-
-        public static bool TestMode { get; private set; }
-
         public static void Initialize(string _gameId, bool _testMode)
         {
-            GameId = _gameId;
-            TestMode = _testMode;
             isInitialized = true;
         }
 
@@ -42,15 +36,13 @@ namespace UnityEngine.Advertisements
         public static void Show(string _placementId, ShowOptions _options)
         {
             ShownPlacements.Add(_placementId);
-            _options?.resultCallback?.Invoke(NextResult);
+            _options.resultCallback(NextResult);
         }
 
         public static void Reset()
         {
             NextResult = ShowResult.Finished;
             ShownPlacements.Clear();
-            GameId = null;
-            TestMode = false;
             isInitialized = false;
         }
     }

@@ -7,11 +7,6 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform _target, Vector3 _endValue, float _duration)
-        {
-            return DOTween.To(_target, () => _target.position, v => _target.position = v, _endValue, _duration, Lerp.Vector);
-        }
-
         public static Tweener DOLocalMove(this Transform _target, Vector3 _endValue, float _duration)
         {
             return DOTween.To(_target, () => _target.localPosition, v => _target.localPosition = v, _endValue, _duration, Lerp.Vector);
@@ -27,16 +22,6 @@ namespace DG.Tweening
             }, _endValue, _duration, Lerp.Float);
         }
 
-        public static Tweener DOScale(this Transform _target, Vector3 _endValue, float _duration)
-        {
-            return DOTween.To(_target, () => _target.localScale, v => _target.localScale = v, _endValue, _duration, Lerp.Vector);
-        }
-
-        public static Tweener DOScale(this Transform _target, float _endValue, float _duration)
-        {
-            return _target.DOScale(new Vector3(_endValue, _endValue, _endValue), _duration);
-        }
-
         public static Tweener DOPunchScale(this Transform _target, Vector3 _punch, float _duration, int _vibrato = 10, float _elasticity = 1f)
         {
             Func<Vector3, Vector3, float, Vector3> punch = (start, end, t) =>
@@ -50,11 +35,6 @@ namespace DG.Tweening
             };
             return DOTween.To(_target, () => _target.localScale, v => _target.localScale = v, default, _duration, punch).SetEase(Ease.Linear);
         }
-
-        public static int DOKill(this Component _target, bool _complete = false)
-        {
-            return DOTween.Kill(_target, _complete);
-        }
     }
 
     public static class ShortcutExtensions46
@@ -67,11 +47,6 @@ namespace DG.Tweening
                 color.a = a;
                 _target.color = color;
             }, _endValue, _duration, Lerp.Float);
-        }
-
-        public static Tweener DOColor(this Graphic _target, Color _endValue, float _duration)
-        {
-            return DOTween.To(_target, () => _target.color, c => _target.color = c, _endValue, _duration, Lerp.Color);
         }
 
         public static Tweener DOValue(this Slider _target, float _endValue, float _duration)
@@ -120,11 +95,6 @@ namespace DG.Tweening
         {
             return _sequence.Insert(_sequence.Duration, new CallbackTween(_callback));
         }
-
-        public static Sequence AppendInterval(this Sequence _sequence, float _interval)
-        {
-            return _sequence.Insert(_sequence.Duration, null, _interval);
-        }
     }
 
     internal static class Lerp
@@ -134,7 +104,5 @@ namespace DG.Tweening
         internal static Vector3 Vector(Vector3 a, Vector3 b, float t) => new Vector3(Float(a.x, b.x, t), Float(a.y, b.y, t), Float(a.z, b.z, t));
 
         internal static Vector3 Add(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-
-        internal static Color Color(Color a, Color b, float t) => new Color(Float(a.r, b.r, t), Float(a.g, b.g, t), Float(a.b, b.b, t), Float(a.a, b.a, t));
     }
 }

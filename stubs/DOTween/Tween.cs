@@ -16,26 +16,16 @@ namespace DG.Tweening
         internal float elapsed;
         internal bool started;
         internal bool completed;
-        internal bool killed;
 
         internal abstract float Duration { get; }
 
         internal bool TargetDestroyed => target is UnityEngine.Object unityObject && unityObject == null;
 
-        public bool IsActive() => !killed && !completed;
-
-        public void Kill(bool _complete = false)
-        {
-            if (_complete)
-            {
-                Goto(delay + Duration);
-            }
-            killed = true;
-        }
+        public bool IsActive() => !completed;
 
         internal void Goto(float _time)
         {
-            if (killed || completed || _time < delay)
+            if (completed || _time < delay)
             {
                 return;
             }
@@ -136,18 +126,11 @@ namespace DG.Tweening
             }
         }
 
-        internal Sequence Insert(float _start, Tween _tween, float _interval = 0f)
+        internal Sequence Insert(float _start, Tween _tween)
         {
-            if (killed)
-            {
-                return this;
-            }
-            if (_tween != null)
-            {
-                _tween.parent = this;
-                DOTween.Remove(_tween);
-                parts.Add((_start, _tween));
-            }
+            _tween.parent = this;
+            DOTween.Remove(_tween);
+            parts.Add((_start, _tween));
             LastStart = _start;
             if (completed)
             {
@@ -155,7 +138,7 @@ namespace DG.Tweening
                 completed = false;
                 DOTween.Add(this);
             }
-            duration = Math.Max(duration, _start + (_tween == null ? _interval : _tween.delay + _tween.Duration));
+            duration = Math.Max(duration, _start + _tween.delay + _tween.Duration);
             return this;
         }
     }

@@ -31,19 +31,14 @@ namespace Prime31
     {
         public long secondsFromNow;
         public string title;
-        public string subtitle;
-        public string tickerText;
         public bool sound;
         public bool vibrate;
         public int cancelsNotificationId;
-        public string smallIcon;
 
         public AndroidNotificationConfiguration(long _secondsFromNow, string _title, string _subtitle, string _tickerText)
         {
             secondsFromNow = _secondsFromNow;
             title = _title;
-            subtitle = _subtitle;
-            tickerText = _tickerText;
         }
     }
 
@@ -62,11 +57,6 @@ namespace Prime31
         public static void cancelNotification(int _id)
         {
             ScheduledNotifications.Remove(_id);
-        }
-
-        public static void cancelAllNotifications()
-        {
-            ScheduledNotifications.Clear();
         }
 
         public static void Reset()

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): blank art assets, renderers, audio, camera, canvas group and the inspector attributes.
+// Stand-in for the Unity engine (UnityEngine): blank art assets, renderers, audio, camera and the inspector attributes.
 using System;
 using System.Collections.Generic;
 
@@ -38,8 +38,6 @@ namespace UnityEngine
         public void SetColor(string property, Color value) => colors[property] = value;
 
         public Color GetColor(string property) => colors.TryGetValue(property, out Color c) ? c : Color.white;
-
-        internal override Object CloneAsset() => new Material(this);
     }
 
     public class Texture : Object
@@ -48,10 +46,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        internal Texture2D()
-        {
-        }
-
         public Texture2D(int width, int height)
         {
         }
@@ -69,10 +63,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        internal RenderTexture()
-        {
-        }
-
         public RenderTexture(int width, int height, int depth)
         {
         }
@@ -90,7 +80,6 @@ namespace UnityEngine
     {
         [SerializeField] private Material m_Material;
         private bool instanced;
-        public bool enabled = true;
 
         public Material sharedMaterial
         {
@@ -113,7 +102,6 @@ namespace UnityEngine
                 }
                 return m_Material;
             }
-            set => sharedMaterial = value;
         }
     }
 
@@ -121,41 +109,21 @@ namespace UnityEngine
     {
     }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-    }
-
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
-        public bool mute;
 
-        public void Play() => PlayOneShot(clip);
-
-        public void Stop()
+        public void Play()
         {
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
-        {
-            if (oneShot != null)
+            if (clip != null)
             {
-                Engine.PlayedClips.Add(oneShot);
+                Engine.PlayedClips.Add(clip);
             }
         }
     }
 
     public class Camera : Behaviour
     {
-    }
-
-    public sealed class CanvasGroup : Behaviour
-    {
-        public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -168,69 +136,14 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute
-    {
-
-        public HeaderAttribute(string header)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute
-    {
-
-        public TooltipAttribute(string tooltip)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : Attribute
-    {
-        public TextAreaAttribute()
-        {
-        }
-
-        public TextAreaAttribute(int minLines, int maxLines)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : Attribute
-    {
-        public MultilineAttribute()
-        {
-        }
-
-        public MultilineAttribute(int lines)
-        {
-        }
-    }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
-        public Type m_Type2;
 
-        public RequireComponent(Type requiredComponent, Type requiredComponent2 = null, Type requiredComponent3 = null)
+        public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
         }
     }
 }

@@ -27,10 +27,6 @@ namespace UnityEngine
         public static readonly List<string> ErrorLogs = new List<string>();
         public static readonly List<string> OpenedURLs = new List<string>();
         public static readonly List<AudioClip> PlayedClips = new List<AudioClip>();
-        public static bool EchoLogs;
-        public static RuntimePlatform Platform = RuntimePlatform.Android;
-
-        public static event Action Resetting;
 
         public static void Reset()
         {
@@ -57,12 +53,10 @@ namespace UnityEngine
             ErrorLogs.Clear();
             OpenedURLs.Clear();
             PlayedClips.Clear();
-            Platform = RuntimePlatform.Android;
             AssetReader.Clear();
             PlayerPrefs.DeleteAll();
             Time.Reset();
             Directory.Delete(Application.persistentDataPath, true);
-            Resetting?.Invoke();
         }
 
         public static void Frame(float deltaTime = 0.02f)
@@ -83,10 +77,8 @@ namespace UnityEngine
                 }
                 SendToAll(all, "Update");
                 RunInvokes();
-                RunCoroutines(false);
-                SendToAll(all, "LateUpdate");
+                RunCoroutines();
                 SendToAll(Behaviours(), "OnGUI");
-                RunCoroutines(true);
             }
             finally
             {
@@ -175,30 +167,15 @@ namespace UnityEngine
                     continue;
                 }
                 entry.at += entry.rate;
-                if (entry.rate <= 0)
-                {
-                    invokes.Remove(entry);
-                }
-                if (FindMethod(entry.owner.GetType(), entry.method, 0) == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + entry.owner.GetType().Name + "." + entry.method + " couldn't be called.");
-                }
-                else
-                {
-                    Send(entry.owner, entry.method);
-                }
+                Send(entry.owner, entry.method);
             }
         }
 
-        private static void RunCoroutines(bool endOfFrame)
+        private static void RunCoroutines()
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
-                object wait = co.waitingFor;
-                bool ready = wait is WaitForSeconds ? Time.timeD >= co.resumeAt - 1e-5
-                    : wait is Coroutine other ? other.done
-                    : wait is WaitForEndOfFrame || Time.frameCount > co.yieldFrame;
-                if (!co.done && (wait is WaitForEndOfFrame) == endOfFrame && ready)
+                if (!co.done && Time.frameCount > co.yieldFrame && Time.timeD >= co.resumeAt - 1e-5)
                 {
                     Step(co);
                 }
@@ -207,43 +184,24 @@ namespace UnityEngine
 
         internal static void Step(Coroutine co)
         {
-            while (!co.done)
+            bool more;
+            try
             {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch
-                {
-                    Finish(co);
-                    throw;
-                }
-                if (co.done)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0)
-                    {
-                        Finish(co);
-                        coroutines.FindAll(c => c.waitingFor == co).ForEach(Step);
-                    }
-                }
-                else if (top.Current is IEnumerator nested)
-                {
-                    co.stack.Push(nested);
-                }
-                else
-                {
-                    co.waitingFor = top.Current;
-                    co.yieldFrame = Time.frameCount;
-                    co.resumeAt = Time.timeD + ((top.Current as WaitForSeconds)?.seconds ?? 0f);
-                    return;
-                }
+                more = co.routine.MoveNext();
+            }
+            catch
+            {
+                Finish(co);
+                throw;
+            }
+            if (!more)
+            {
+                Finish(co);
+            }
+            else if (!co.done)
+            {
+                co.yieldFrame = Time.frameCount;
+                co.resumeAt = Time.timeD + ((co.routine.Current as WaitForSeconds)?.seconds ?? 0f);
             }
         }
 
@@ -253,9 +211,9 @@ namespace UnityEngine
             coroutines.Remove(co);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.FindAll(c => c.owner == owner && (routine == null || c.routine == routine)))
+            foreach (Coroutine co in coroutines.FindAll(c => c.owner == owner))
             {
                 Finish(co);
             }
@@ -273,27 +231,21 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
         public static int frameCount { get; private set; }
-
-        public static float timeScale { get; set; } = 1f;
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            deltaTime = dt * timeScale;
-            timeD += deltaTime;
+            deltaTime = dt;
+            timeD += dt;
             realtimeD += dt;
         }
 
         internal static void Reset()
         {
             timeD = realtimeD = 0;
-            deltaTime = unscaledDeltaTime = 0f;
+            deltaTime = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 
@@ -301,33 +253,21 @@ namespace UnityEngine
     {
         public static bool GetKeyDown(KeyCode key) => Engine.held.Contains(key);
 
-        public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
-
         public static bool GetMouseButtonDown(int button) => Engine.held.Contains(button);
     }
 
     public static class GUILayout
     {
         public static bool Button(string text) => Engine.held.Contains(text);
-
-        public static void Label(string text)
-        {
-        }
     }
 
     public static class Debug
     {
         public static bool isDebugBuild => true;
 
-        public static void Log(object message, Object context = null) => Write(message, false);
+        public static void Log(object message) => Write(message, false);
 
-        public static void LogWarning(object message, Object context = null) => Write(message, false);
-
-        public static void LogError(object message, Object context = null) => Write(message, true);
-
-        public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), false);
-
-        public static void LogException(Exception exception, Object context = null) => Write(exception.GetType().Name + ": " + exception.Message, true);
+        public static void LogError(object message) => Write(message, true);
 
         private static void Write(object message, bool error)
         {
@@ -337,23 +277,13 @@ namespace UnityEngine
             {
                 Engine.ErrorLogs.Add(text);
             }
-            if (Engine.EchoLogs)
-            {
-                Console.WriteLine(text);
-            }
         }
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public static class Application
@@ -362,11 +292,7 @@ namespace UnityEngine
 
         public static bool isEditor => false;
 
-        public static bool isPlaying => true;
-
-        public static RuntimePlatform platform => Engine.Platform;
-
-        public static string version => "1.0";
+        public static RuntimePlatform platform => RuntimePlatform.Android;
 
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Assets");
 
@@ -377,11 +303,9 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
         public static bool HasKey(string key) => values.ContainsKey(key);
-
-        public static void DeleteKey(string key) => values.Remove(key);
 
         public static void DeleteAll() => values.Clear();
 
@@ -390,15 +314,5 @@ namespace UnityEngine
         }
 
         public static void SetString(string key, string value) => values[key] = value;
-
-        public static void SetInt(string key, int value) => values[key] = value;
-
-        public static void SetFloat(string key, float value) => values[key] = value;
-
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-
-        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-
-        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
     }
 }

@@ -92,12 +92,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                if (GetComponent(r.m_Type0) == null)
                 {
-                    if (t != null && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(r.m_Type0);
                 }
             }
         }
@@ -264,11 +261,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => localEulerAngles += eulers;
 
-        public Transform parent
-        {
-            get => parentValue;
-            set => SetParent(value, true);
-        }
+        public Transform parent => parentValue;
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 
@@ -340,12 +333,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void DetachChildren() => Array.ForEach(children.ToArray(), child => child.SetParent(null));
-
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
@@ -355,12 +342,6 @@ namespace UnityEngine
 
         internal RectTransform()
         {
-        }
-
-        public Vector2 anchoredPosition
-        {
-            get => localPosition;
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
     }
 }

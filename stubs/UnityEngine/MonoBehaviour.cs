@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Behaviour, MonoBehaviour, ScriptableObject, coroutines and yield instructions.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -42,7 +41,7 @@ namespace UnityEngine
             }
             if (!gameObjectValue.ActiveChain)
             {
-                Engine.StopCoroutines(this, null);
+                Engine.StopCoroutines(this);
             }
             else if (!awoken)
             {
@@ -71,8 +70,8 @@ namespace UnityEngine
 
         internal override void SendDestroy()
         {
-            Engine.StopCoroutines(this, null);
-            CancelInvoke();
+            Engine.StopCoroutines(this);
+            Engine.invokes.RemoveAll(i => i.owner == this);
             if (awoken && !destroySent)
             {
                 destroySent = true;
@@ -87,36 +86,18 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(this, routine ?? throw new ArgumentNullException(nameof(routine)));
+            Coroutine co = new Coroutine(this, routine);
             Engine.coroutines.Add(co);
             Engine.Step(co);
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this)
-            {
-                Engine.Finish(routine);
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
             => Engine.invokes.Add(new Engine.InvokeEntry { owner = this, method = methodName, at = Time.timeD + time, rate = repeatRate });
 
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-
-        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object
@@ -151,8 +132,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object waitingFor;
         internal int yieldFrame;
         internal double resumeAt;
         internal bool done;
@@ -161,7 +140,6 @@ namespace UnityEngine
         {
             this.owner = owner;
             this.routine = routine;
-            stack.Push(routine);
         }
     }
 
@@ -170,53 +148,5 @@ namespace UnityEngine
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) => this.seconds = seconds;
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext() => keepWaiting;
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float seconds;
-        private double until = -1;
-
-        public WaitForSecondsRealtime(float seconds) => this.seconds = seconds;
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                until = until < 0 ? Time.realtimeD + seconds : until;
-                return Time.realtimeD < until - 1e-5;
-            }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) => this.predicate = predicate;
-
-        public override bool keepWaiting => !predicate();
     }
 }

@@ -45,8 +45,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() => instanceId;
-
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && this == null;
@@ -68,23 +66,14 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Clone(original, null, false, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Clone(original, parent, false, position, rotation);
+            => (T)Clone(original, null, position, rotation);
 
         public static void Destroy(Object obj) => obj?.DestroyNow(false);
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) => obj?.DestroyNow(allowDestroyingAssets);
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -124,25 +113,11 @@ namespace UnityEngine
             live.Remove(this);
         }
 
-        internal virtual Object CloneAsset()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.Register();
-            return copy;
-        }
-
-        private static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        private static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            if (!(original is GameObject) && !(original is Component))
-            {
-                Object copy = original.CloneAsset();
-                copy.isAsset = false;
-                copy.name = original.name + "(Clone)";
-                return copy;
             }
             GameObject source = original as GameObject ?? ((Component)original).gameObjectValue;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -157,7 +132,7 @@ namespace UnityEngine
             }
             if (parent != null)
             {
-                root.transform.SetParent(parent, worldStays);
+                root.transform.SetParent(parent, false);
             }
             if (position.HasValue)
             {

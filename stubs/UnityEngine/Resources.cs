@@ -46,7 +46,9 @@ namespace UnityEngine
             return files.Select(f => AssetReader.As(AssetReader.LoadFile(f), typeof(T)) as T).Where(o => o != null).ToArray();
         }
 
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+        public static void UnloadUnusedAssets()
+        {
+        }
     }
 
     internal static class AssetReader

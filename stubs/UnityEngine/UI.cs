@@ -12,30 +12,20 @@ namespace UnityEngine.UI
 
         [field: SerializeField] public Material material { get; set; }
 
-        [field: SerializeField] public bool raycastTarget { get; set; } = true;
-
         public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [field: SerializeField] public string text { get; set; } = "";
-
-        [field: SerializeField] public int fontSize { get; set; } = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [field: SerializeField] public Sprite sprite { get; set; }
-
-        [field: SerializeField] public float fillAmount { get; set; } = 1f;
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         [field: SerializeField] public Texture texture { get; set; }
     }
@@ -77,8 +67,6 @@ namespace UnityEngine.UI
                 }
             }
         }
-
-        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
     }
 
     public class Dropdown : Selectable
@@ -87,11 +75,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
-
-            public OptionData()
-            {
-            }
 
             public OptionData(string text)
             {
@@ -134,8 +117,6 @@ namespace UnityEngine.UI
         }
 
         public void AddOptions(List<string> options) => options.ForEach(o => m_Options.Add(new OptionData(o)));
-
-        public void AddOptions(List<OptionData> options) => m_Options.AddRange(options);
     }
 
     public class InputField : Selectable
@@ -156,8 +137,6 @@ namespace UnityEngine.UI
 
         [field: SerializeField] public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 
-        public bool isFocused { get; private set; }
-
         public string text
         {
             get => m_Text;
@@ -171,9 +150,13 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField() => isFocused = true;
+        public void ActivateInputField()
+        {
+        }
 
-        public void DeactivateInputField() => isFocused = false;
+        public void DeactivateInputField()
+        {
+        }
     }
 
     public class Slider : Selectable
@@ -183,9 +166,7 @@ namespace UnityEngine.UI
         {
         }
 
-        public float minValue;
         public float maxValue = 1f;
-        public bool wholeNumbers;
         [SerializeField] private float m_Value;
 
         [field: SerializeField] public SliderEvent onValueChanged { get; set; } = new SliderEvent();
@@ -195,7 +176,7 @@ namespace UnityEngine.UI
             get => m_Value;
             set
             {
-                float clamped = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                float clamped = Mathf.Clamp(value, 0f, maxValue);
                 if (clamped != m_Value)
                 {
                     m_Value = clamped;
@@ -203,15 +184,11 @@ namespace UnityEngine.UI
                 }
             }
         }
-
-        public void SetValueWithoutNotify(float input) => m_Value = Mathf.Clamp(input, minValue, maxValue);
     }
 
     [RequireComponent(typeof(RectTransform))]
     public class ScrollRect : MonoBehaviour
     {
-        public RectTransform content;
         public float verticalNormalizedPosition;
-        public float horizontalNormalizedPosition;
     }
 }

@@ -213,7 +213,6 @@ public class DeviceServicesTests : GameTest
     {
         GameFSM fsm = Boot(false, typeof(HelpShiftManager), typeof(SoundManager));
         HelpShiftManager support = fsm.HelpShiftProperty;
-        support.Inititialize();
         Helpshift.HelpshiftSdk sdk = Helpshift.HelpshiftSdk.getInstance();
         sdk.NotificationCount = 3;
         AudioClip sound = new AudioClip();
@@ -247,6 +246,7 @@ public class DeviceServicesTests : GameTest
         Engine.Run(10.1f);
         Assert.Equal(requests + 1, sdk.NotificationCountRequests);
         badge.gameObject.SetActive(false);
+        badge.gameObject.SetActive(true);
         Engine.Run(20f);
         support.didReceiveNotificationCount("0");
         Assert.Equal(requests + 1, sdk.NotificationCountRequests);

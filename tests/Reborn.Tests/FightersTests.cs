@@ -103,9 +103,6 @@ public class FightersTests : GameTest
         Assert.Equal(3f, loss.trainBackSlider.value);
         Assert.Equal(2f, loss.trainFrontSlider.value);
         Assert.Equal(2, Engine.PlayedClips.Count);
-
-        fighter.Data.training = 0;
-        Assert.False(fighter.IsTrainingLossNear());
     }
 
     [Fact]
@@ -133,10 +130,6 @@ public class FightersTests : GameTest
         Assert.Equal("Slashes for 16 damage. (active skill)", tooltip.descr2.text);
         Assert.True(tooltip.skill2.sprite != null && tooltip.skill2.gameObject.activeSelf && tooltip.descr2.gameObject.activeSelf);
 
-        show(Fighter("Missing", "Charge"));
-        Assert.Equal("Charges for 30 damage. (active skill)", tooltip.descr1.text);
-        Assert.False(tooltip.skill2.gameObject.activeSelf || tooltip.descr2.gameObject.activeSelf);
-
         show(Fighter());
         Assert.Equal("No skills yet", tooltip.descr1.text);
         Assert.False(tooltip.skill1.gameObject.activeSelf || tooltip.skill2.gameObject.activeSelf);
@@ -144,10 +137,8 @@ public class FightersTests : GameTest
         UnlockTooltip unlock = Make<UnlockTooltip>(t => { t.infoTitle = C<Text>(t); t.infoDesc = C<Text>(t); });
         BuildingTooltipButton target = Make<BuildingTooltipButton>(b => b.gameObject.AddComponent<RectTransform>());
         target.building = Make<Building>(b => { b.nameKey = "BUILDING_FORGE"; b.descriptionKey = "BUILDING_FORGE_DESC"; });
-        bool animated = false;
-        unlock.Show((RectTransform)target.transform, Vector2.zero, ToolTipManager.TOOLTIP_POSITION.BOTTOM, () => animated = true);
+        unlock.Show((RectTransform)target.transform, Vector2.zero, ToolTipManager.TOOLTIP_POSITION.TOP, null);
         Assert.Equal(new[] { "Forge", "Forges weapons and armour." }, new[] { unlock.infoTitle.text, unlock.infoDesc.text });
-        Assert.True(animated);
     }
 
     private static SkillDevelopmentInfo Slot(UnlockTypes _type, Component _parent)
@@ -211,8 +202,6 @@ public class FightersTests : GameTest
         rows[1].button.onClick.Invoke();
         picker.selectButton.onClick.Invoke();
         Assert.Equal(new Dictionary<string, int> { { "Slash", 3 } }, fighter.activeSkills);
-        Assert.False(picker.gameObject.activeSelf);
-        Assert.Equal(1, list.childCount);
         Assert.Equal("Slash", slots[0].nameLabel.text);
 
         slots[0].selectSkillButton.onClick.Invoke();

@@ -52,6 +52,7 @@ public class OffersTests : GameTest
         Assert.Equal(48, (GameFSM.gameData.offerExpireDate - TimeManager.Instance.GetServerTime()).TotalHours, 2);
         Assert.Equal("offer_1 300 2:Fighter_Statue_Marble:R3,1:Fighter_Statue_Gold:R5 1:LootTables/InitialTable/StartTable:R4 5:ForgeStone Reward:NONE 3:TransmutableStone R1 Reward:R1 2:Items/Consumables/Potion:NONE", Describe(GameFSM.gameData.currentOffer));
 
+        Make<FENLAREXShopManager>(s => s.shopItems = new BravoShopItem[0]);
         CityHud hud = Make<CityHud>(h => h.merchantWindow = Make<MerchantWindow>(w => w.offerColumn = Make<OfferColumn>()));
         GameObject badge = new GameObject();
         ShopOffersButton button = Make<ShopOffersButton>(b =>
@@ -72,7 +73,6 @@ public class OffersTests : GameTest
 
         DDNA.Instance.SetEngagementResponse("OffersRequest", Params("limitedOfferTime", "0", "limitedOfferStatues", "", "limitedOfferItems", "", "limitedOfferTransmutables", ""));
         offers.DownloadMerchantOffers(null);
-        hud.merchantWindow.offerColumn.OfferPurchased();
         Engine.Run(1.1f);
         Assert.False(button.gameObject.activeSelf);
         Assert.False(GameFSM.gameData.offerAvailable);

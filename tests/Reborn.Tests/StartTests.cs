@@ -66,7 +66,7 @@ public class StartTests : GameTest
         Assert.False(window.gameObject.activeSelf);
         window.Open("Syncing", "Please wait");
         Assert.True(window.gameObject.activeSelf);
-        Assert.Equal("Please wait", window.msg.text);
+        Assert.Equal("Syncing Please wait", window.title.text + " " + window.msg.text);
         fsm.CompleteInitBoostrap();
         Assert.False(window.gameObject.activeSelf);
 

@@ -146,7 +146,7 @@ public class WindowsTests : GameTest
                 s.sellButton = MakeButton(s.transform);
                 s.recoverButton = MakeButton(s.transform);
             });
-            w.boosterConflictWindow = Make<FENLAREXStorehouseConflictWindow>(c => { c.message = Child<Text>(c.transform); c.closeButton = MakeButton(c.transform); });
+            w.boosterConflictWindow = Make<FENLAREXStorehouseConflictWindow>(c => c.message = Child<Text>(c.transform));
             w.boosterConflictWindow.gameObject.SetActive(false);
             w.slots = new List<FENLAREXSlotUI>();
             w.itemsToShowThumbnailInOpen = _thumbnails;

@@ -47,15 +47,7 @@ public class FENLAREXOnlineManager : MonoBehaviour
     {
         new LogEventRequest().SetEventKey("FindClanById").SetEventAttribute("teamId", _clanId).Send((LogEventResponse _response) =>
         {
-            List<Clan> clans = new List<Clan>();
-            if (!_response.HasErrors)
-            {
-                foreach (var entry in _response.ScriptData.GetGSDataList("clans"))
-                {
-                    clans.Add(FENLAREXSerializator<Clan>.Deserialize(entry.JSON, null));
-                }
-            }
-            _callback(clans, !_response.HasErrors);
+            _callback(ReadList<Clan>(_response, "clans"), !_response.HasErrors);
         });
     }
 
@@ -113,16 +105,21 @@ public class FENLAREXOnlineManager : MonoBehaviour
     {
         new LogEventRequest().SetEventKey("GetCollection").SetEventAttribute("collection", _collectionName).Send((LogEventResponse _response) =>
         {
-            List<T> items = new List<T>();
-            var entries = _response.ScriptData?.GetGSDataList(_collectionName);
-            if (entries != null)
-            {
-                foreach (var entry in entries)
-                {
-                    items.Add(FENLAREXSerializator<T>.Deserialize(entry.JSON, null));
-                }
-            }
-            _callback(_response, items);
+            _callback(_response, ReadList<T>(_response, _collectionName));
         });
+    }
+
+    private static List<T> ReadList<T>(LogEventResponse _response, string _key)
+    {
+        List<T> items = new List<T>();
+        var entries = _response.ScriptData?.GetGSDataList(_key);
+        if (entries != null)
+        {
+            foreach (var entry in entries)
+            {
+                items.Add(FENLAREXSerializator<T>.Deserialize(entry.JSON, null));
+            }
+        }
+        return items;
     }
 }

@@ -49,21 +49,22 @@ public class SaveGameManager : MonoBehaviour
         }
     }
 
-    private static string Serialize()
+    private static string WriteSave()
     {
         SaveFile save = new SaveFile { gameData = GameFSM.gameData, userSaveGame = GameFSM.userSaveGame };
-        return JsonConvert.SerializeObject(save, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
+        string data = JsonConvert.SerializeObject(save, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
+        Directory.CreateDirectory(Application.persistentDataPath);
+        File.WriteAllText(SavePath, data);
+        return data;
     }
 
     public void SaveGame()
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllText(SavePath, Serialize());
+        WriteSave();
     }
 
     public void SaveGameSoftWithUpload(string _reason)
     {
-        SaveGame();
-        new LogEventRequest().SetEventKey("UploadSaveGame").SetEventAttribute("reason", _reason).SetEventAttribute("data", Serialize()).Send(null);
+        new LogEventRequest().SetEventKey("UploadSaveGame").SetEventAttribute("reason", _reason).SetEventAttribute("data", WriteSave()).Send(null);
     }
 }

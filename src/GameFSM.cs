@@ -106,6 +106,13 @@ public class GameFSM : MonoBehaviour
             {
                 OnOnlineInitialized();
             }
+            if (ShopOffersManager.Instance != null)
+            {
+                ShopOffersManager.Instance.DownloadMerchantOffers(null);
+                ShopOffersManager.Instance.GetTierAndDownloadEventOffers(null);
+                ShopOffersManager.Instance.GetAllEventsOffers(null);
+                ShopOffersManager.Instance.DownloadAtributtionGift(null);
+            }
             fsm.ChangeState(cityState);
         });
     }

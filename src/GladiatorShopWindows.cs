@@ -6,6 +6,7 @@ public class GladiatorShopWindows : FENLAREXWindow
 
     public GameObject subscriptionInfoWindow;
     public RebornButton subscribeButton;
+    public BravoShopItemButton[] itemButtons;
 
     private BravoShopItem subscriptionItem;
 
@@ -22,6 +23,15 @@ public class GladiatorShopWindows : FENLAREXWindow
         {
             Instance = null;
         }
+    }
+
+    public override void Open()
+    {
+        foreach (BravoShopItemButton button in itemButtons)
+        {
+            button.Init();
+        }
+        base.Open();
     }
 
     public void OpenSubscriptionInoWindow(BravoShopItem _item)

@@ -20,9 +20,14 @@ public class OfferColumn : MonoBehaviour
 
     private void ShopManager_OnGHPurchaseSuccesfull(BravoShopItem _item, bool _isValid, string _receipt, string _signature, string _transactionId)
     {
-        if (_item.isOffer && OnOfferPurchase != null)
+        if (_item.isOffer)
         {
-            OnOfferPurchase();
+            ((FENLAREXShopManager)ShopManager.Instance).SaveInGamePurchase(GameFSM.gameData.currentOffer, GameFSM.Instance.ActualGameState());
+            GameFSM.gameData.offerAvailable = false;
+            if (OnOfferPurchase != null)
+            {
+                OnOfferPurchase();
+            }
         }
     }
 }

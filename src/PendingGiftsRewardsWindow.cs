@@ -7,4 +7,15 @@ public class PendingGiftsRewardsWindow : FENLAREXWindow
         Registry = _registry;
         Open();
     }
+
+    public override void Close(bool _withAnimation = true)
+    {
+        foreach (RewardCollection reward in Registry.rewards)
+        {
+            reward.ApplyReward("gift");
+        }
+        GameFSM.gameData.pendingRewards.Remove(Registry);
+        SaveGameManager.Instance.SaveGame();
+        base.Close(_withAnimation);
+    }
 }

@@ -16,6 +16,6 @@ public class RandomReward
                 candidates.Add(info.item);
             }
         }
-        return candidates.Count > 0 ? candidates[Random.Range(0, candidates.Count)] : null;
+        return candidates.Count > 0 ? Object.Instantiate(candidates[Random.Range(0, candidates.Count)]) : null;
     }
 }

@@ -1,10 +1,3 @@
-public class WorldMapRewardsWindow : FENLAREXWindow
+public class WorldMapRewardsWindow : PendingGiftsRewardsWindow
 {
-    public RewardsRegistry Registry { get; private set; }
-
-    public void Open(RewardsRegistry _registry)
-    {
-        Registry = _registry;
-        Open();
-    }
 }

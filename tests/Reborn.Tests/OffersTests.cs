@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DeltaDNA;
 using GameSparks.Core;
 using Reborn.Core;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -24,7 +26,7 @@ public class OffersTests : GameTest
 
     static ShopOffersManager Offers()
     {
-        GameFSM fsm = Boot(true, typeof(ShopOffersManager), typeof(MerchantRewardGenerator));
+        GameFSM fsm = Boot(false, typeof(ShopOffersManager), typeof(MerchantRewardGenerator), typeof(EventTracker), typeof(FENLAREXConsumableItemManager), typeof(FighterManager), typeof(FENLAREXResourcesManager));
         ShopOffersManager offers = fsm.GetComponent<ShopOffersManager>();
         offers.rewardGenerator = fsm.GetComponent<MerchantRewardGenerator>();
         offers.itemsLootTablePath = "LootTables/InitialTable/StartTable";
@@ -46,14 +48,17 @@ public class OffersTests : GameTest
         DDNA.Instance.SetEngagementResponse("OffersRequest", Params("limitedOfferPrice", "offer_1", "limitedOfferHC", "300", "limitedOfferTime", "48",
             "limitedOfferStatues", "2-R3#1-R5", "limitedOfferItems", "1-R4", "limitedOfferForgeStones", "5",
             "limitedOfferTransmutables", "3-R1", "limitedOfferConsumables", "2-Items/Consumables/Potion"));
-        bool result = false;
-        offers.DownloadMerchantOffers(r => result = r);
-        Assert.True(result && GameFSM.gameData.offerAvailable);
+        GameFSM.Instance.CompleteInitBoostrap();
+        Assert.True(GameFSM.gameData.offerAvailable);
+        Assert.Equal(new[] { "OffersRequest", "TierRequest", "Trophit" }, DDNA.Instance.RequestedEngagements.Select(e => e.DecisionPoint));
+        Assert.Equal(new[] { "GetPlayerMessages", "GetEventOffer", "GetCollection" }, GS.Requests.Select(r => r.GetString("eventKey")).Where(k => k?.StartsWith("Get") == true));
         Assert.Equal(48, (GameFSM.gameData.offerExpireDate - TimeManager.Instance.GetServerTime()).TotalHours, 2);
         Assert.Equal("offer_1 300 2:Fighter_Statue_Marble:R3,1:Fighter_Statue_Gold:R5 1:LootTables/InitialTable/StartTable:R4 5:ForgeStone Reward:NONE 3:TransmutableStone R1 Reward:R1 2:Items/Consumables/Potion:NONE", Describe(GameFSM.gameData.currentOffer));
 
-        Make<FENLAREXShopManager>(s => s.shopItems = new BravoShopItem[0]);
-        CityHud hud = Make<CityHud>(h => h.merchantWindow = Make<MerchantWindow>(w => w.offerColumn = Make<OfferColumn>()));
+        StoreStandIn.Prices["offer_1"] = "2,99 €";
+        BravoShopItem item = Make<BravoShopItem>(i => { i.premiumAndroidProductId = i.inGameItemName = "offer_1"; i.isOffer = true; });
+        Make<FENLAREXShopManager>(s => { s.shopItems = new[] { item }; typeof(ShopManager).GetField("rewardGenerator", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(s, offers.rewardGenerator); });
+        CityHud hud = Make<CityHud>(h => { h.merchantWindow = Make<MerchantWindow>(w => w.offerColumn = Make<OfferColumn>()); h.pendingGiftsRewardsWindow = Make<PendingGiftsRewardsWindow>(); });
         GameObject badge = new GameObject();
         ShopOffersButton button = Make<ShopOffersButton>(b =>
         {
@@ -71,6 +76,16 @@ public class OffersTests : GameTest
         Click(button.button);
         Assert.True(hud.merchantWindow.IsOpened);
 
+        StoreStandIn.PayNextPurchases = true;
+        item.Buy();
+        Assert.False(button.gameObject.activeSelf);
+        Assert.Single(GameFSM.gameData.pendingRewards);
+        hud.pendingGiftsRewardsWindow.Close();
+        Assert.Equal(320, GameFSM.gameData.resources["HARD_COIN"]);
+        Assert.Equal(3, GameFSM.gameData.fighters.Count);
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+
+        button.CheckOfferStatus();
         DDNA.Instance.SetEngagementResponse("OffersRequest", Params("limitedOfferTime", "0", "limitedOfferStatues", "", "limitedOfferItems", "", "limitedOfferTransmutables", ""));
         offers.DownloadMerchantOffers(null);
         Engine.Run(1.1f);

@@ -52,6 +52,12 @@ public class RewardsTests : GameTest
         Assert.True(registry.rewardExist);
         Assert.Equal("Chests/Wood", registry.chestPath);
         Assert.Same(registry, GameFSM.gameData.pendingRewards[0]);
+
+        info = new ChestReward.ChestRewardInfo();
+        info.ramdomContent.Add(Entry(2, START_TABLE, Rarity.R1));
+        Generate(info).rewards.ForEach(c => c.ApplyReward("test"));
+        Generate(info).rewards.ForEach(c => c.ApplyReward("test"));
+        Assert.Equal(4, GameFSM.gameData.equipables.Count);
     }
 
     [Fact]

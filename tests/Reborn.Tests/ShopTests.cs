@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using DeltaDNA;
 using GameSparks.Core;
@@ -72,7 +73,8 @@ public class ShopTests : GameTest
             Set(b, typeof(BravoShopItemButton), "offerSp", new GameObject("Badge").AddComponent<Image>());
         });
         button.buyButton.Button.onClick.AddListener(button.Buy);
-        button.Init();
+        shopWindow.itemButtons = new[] { button };
+        shopWindow.Open();
         return button;
     }
 
@@ -135,15 +137,21 @@ public class ShopTests : GameTest
         Assert.Equal(1200, Assert.Single(gift.rewards).quantity);
         Assert.Same(gift, CityHud.Instance.pendingGiftsRewardsWindow.Registry);
         Assert.True(CityHud.Instance.pendingGiftsRewardsWindow.IsOpened);
+        CityHud.Instance.pendingGiftsRewardsWindow.Close();
+        Assert.Equal(3600, HardCoins());
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+        Assert.Contains("\"pendingRewards\":[]", File.ReadAllText(Path.Combine(Application.persistentDataPath, "savegame.json")));
 
         game.fsm.ChangeState(game.worldMapState);
         coins.Buy();
-        Assert.Same(GameFSM.gameData.pendingRewards[1], MapHud.Instance.worldMapRewardsWindow.Registry);
+        Assert.Same(GameFSM.gameData.pendingRewards[0], MapHud.Instance.worldMapRewardsWindow.Registry);
         Assert.True(MapHud.Instance.worldMapRewardsWindow.IsOpened);
+        MapHud.Instance.worldMapRewardsWindow.Close();
+        Assert.Equal(4800, HardCoins());
 
         game.fsm.ChangeState(game.clanWarsState);
         coins.Buy();
-        Assert.Equal(3600, HardCoins());
+        Assert.Equal(6000, HardCoins());
         Assert.Equal(5, GameFSM.gameData.purchases["hardCoinPack1"]);
         Assert.True(GameFSM.gameData.IsAPayingUser());
         Assert.Contains(GS.Requests, r => r.GetString("eventKey") == "UploadSaveGame");

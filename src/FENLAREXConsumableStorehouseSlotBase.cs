@@ -62,11 +62,11 @@ public class FENLAREXConsumableStorehouseSlotBase : FENLAREXSlotUI
     {
         GameFSM.gameData.inventoryConsumable.recoverItems.Remove(item);
         GameFSM.gameData.inventoryConsumable.items.Add(item);
-        recoverButton.gameObject.SetActive(false);
         if (OnConsumableRecovered != null)
         {
             OnConsumableRecovered(this);
         }
+        Destroy(gameObject);
     }
 
     void RemoveFromInventory()

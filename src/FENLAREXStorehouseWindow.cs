@@ -201,6 +201,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow
 
     protected void FENLAREXConsumableStorehouseSlotBase_OnConsumableRecovered(FENLAREXSlotUI _recovered)
     {
+        slots.Remove(_recovered);
         RefreshCapacityText();
         // Once nothing is left to recover, the grid is rebuilt as the main category instead of
         // being refreshed.

@@ -7,6 +7,10 @@ public class ScrollAutoHideElement : MonoBehaviour
     public void ForceRefresh()
     {
         bool visible = Mathf.Abs(transform.position.y - viewport.position.y) <= viewport.sizeDelta.y;
+        if (visible && transform.childCount == 0)
+        {
+            transform.parent.GetComponent<FENLAREXConsumableStorehouseSlotBase>().ShowIcon();
+        }
         foreach (Transform child in transform)
         {
             child.gameObject.SetActive(visible);

@@ -161,7 +161,7 @@ public class WindowsTests : GameTest
     [Fact]
     public void Storehouse_ListsBoostersThenPotionsByRarityThenEmptyAndLockedSlots()
     {
-        OpenStorehouse(2, 30);
+        OpenStorehouse(2, 2);
         string[] shown = Enumerable.Range(0, 5).Select(i => Filled(i).icon.transform.GetChild(0).name).ToArray();
         Assert.Equal(new[] { "BoosterGoldLong(Clone)", "BoosterGoldShort(Clone)", "PotionR3(Clone)", "PotionR1(Clone)", "PotionR1(Clone)" }, shown);
         List<FENLAREXEmptySlot> empty = store.slots.Skip(5).Cast<FENLAREXEmptySlot>().ToList();
@@ -204,10 +204,12 @@ public class WindowsTests : GameTest
         Click(store.buttons[1]);
         Assert.Equal(2, store.slots.Count);
         Click(Filled(0).recoverButton);
-        Assert.Equal(2, store.slots.Count);
+        Assert.Equal(1, store.gridTransform.childCount);
         Assert.Equal("Capacity 4/20", store.capacity.text);
-        Click(Filled(1).recoverButton);
-        Assert.Equal(2 + 5 + 26, store.slots.Count);
+        Click(Filled(0).recoverButton);
+        Assert.Equal(5 + 26, store.slots.Count);
+        Assert.Equal(5 + 26, store.gridTransform.childCount);
+        Assert.Equal("Capacity 5/20", store.capacity.text);
         Assert.False(store.buttons[1].gameObject.activeSelf);
         GameFSM.gameData.inventoryConsumable.recoverItems.Add(Item("PotionR1"));
         store.Close();

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
-public class ShopManager : MonoBehaviour
+public class ShopManager : MonoBehaviour, IStoreListener
 {
     const string PURCHASE_FAILED_MESSAGE = "PURCHASE_FAILED_MESSAGE";
     const float MESSAGE_TIME = 2f;
@@ -16,15 +16,32 @@ public class ShopManager : MonoBehaviour
     [SerializeField]
     protected MerchantRewardGenerator rewardGenerator;
 
+    IStoreController controller;
+    IExtensionProvider extensions;
+    bool isRestoring;
+
     protected virtual void Awake()
     {
         Instance = this;
 
+        ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
         for (int i = 0; i < shopItems.Length; i++)
         {
             ProductType type = shopItems[i].isSubcription ? ProductType.Subscription : (shopItems[i].consumable ? ProductType.Consumable : ProductType.NonConsumable);
-            StoreStandIn.Register(shopItems[i].GetProductId(GetStorePlatform()), type);
+            builder.AddProduct(shopItems[i].GetProductId(GetStorePlatform()), type);
         }
+        UnityPurchasing.Initialize(this, builder);
+    }
+
+    public void OnInitialized(IStoreController _controller, IExtensionProvider _extensions)
+    {
+        controller = _controller;
+        extensions = _extensions;
+    }
+
+    public void OnInitializeFailed(InitializationFailureReason _error)
+    {
+        PurchaseFailed();
     }
 
     protected virtual void OnDestroy()
@@ -60,17 +77,29 @@ public class ShopManager : MonoBehaviour
 
     public Product GetShopInfoProductById(string _productId)
     {
-        return StoreStandIn.GetProduct(_productId);
+        return controller == null ? null : controller.products.WithID(_productId);
     }
 
     public void BuyProduct(string _productId)
     {
-        StoreStandIn.Purchase(_productId, _product => PurchaseCompleted(_product, false), PurchaseFailed);
+        controller.InitiatePurchase(_productId);
+    }
+
+    public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs _args)
+    {
+        PurchaseCompleted(_args.purchasedProduct, isRestoring);
+        return PurchaseProcessingResult.Complete;
+    }
+
+    public void OnPurchaseFailed(Product _product, PurchaseFailureReason _reason)
+    {
+        PurchaseFailed();
     }
 
     public void RestorePurchases()
     {
-        StoreStandIn.Restore(_product => PurchaseCompleted(_product, true));
+        isRestoring = true;
+        extensions.GetExtension<IAppleExtensions>().RestoreTransactions(_result => isRestoring = false);
     }
 
     public virtual int GetQuantityByID(string _id)
@@ -96,7 +125,7 @@ public class ShopManager : MonoBehaviour
 
         if (item.isSubcription)
         {
-            DoSuscriptionPurchaseActions(item, _product.receipt, _product.expireDate, _isRestored);
+            DoSuscriptionPurchaseActions(item, _product.receipt, new SubscriptionManager(_product, null).getSubscriptionInfo().getExpireDate(), _isRestored);
         }
         else if (item.isOffer)
         {

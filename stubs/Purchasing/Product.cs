@@ -1,4 +1,5 @@
-// Stand-in for Unity IAP's product types: the store's description of an in-app product and its receipt.
+// Stand-in for Unity IAP's product types: the store's description of an in-app product and its receipt, the store's
+// products by id, and the subscription a receipt describes.
 namespace UnityEngine.Purchasing
 {
     public class ProductDefinition
@@ -39,8 +40,50 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; }
         public string receipt { get; internal set; }
         public string transactionID { get; internal set; }
-        public System.DateTime expireDate { get; internal set; }
+        internal System.DateTime expireDate { get; set; }
 
         public bool hasReceipt => !string.IsNullOrEmpty(receipt);
+    }
+
+    public class ProductCollection
+    {
+        internal readonly System.Collections.Generic.Dictionary<string, Product> byId = new System.Collections.Generic.Dictionary<string, Product>();
+
+        public Product WithID(string _id)
+        {
+            Product product;
+            byId.TryGetValue(_id, out product);
+            return product;
+        }
+    }
+
+    public class SubscriptionManager
+    {
+        private readonly Product product;
+
+        public SubscriptionManager(Product _product, string _introJson)
+        {
+            product = _product;
+        }
+
+        public SubscriptionInfo getSubscriptionInfo()
+        {
+            return new SubscriptionInfo(product.expireDate);
+        }
+    }
+
+    public class SubscriptionInfo
+    {
+        private readonly System.DateTime expireDate;
+
+        internal SubscriptionInfo(System.DateTime _expireDate)
+        {
+            expireDate = _expireDate;
+        }
+
+        public System.DateTime getExpireDate()
+        {
+            return expireDate;
+        }
     }
 }

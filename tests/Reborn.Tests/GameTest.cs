@@ -22,7 +22,7 @@ public abstract class GameTest
         EtceteraAndroid.Reset();
         GoogleCloudMessagingManager.Reset();
         Advertisement.Reset();
-        UnityEngine.Purchasing.StoreStandIn.Reset();
+        UnityEngine.Purchasing.StandInStore.Reset();
         FENLAREXWindow.Reset();
         FENLAREXOnlineManager.PerformingMaintenance = false;
         GameFSM.gameData = new GameData();

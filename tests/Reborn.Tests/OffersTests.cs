@@ -55,7 +55,7 @@ public class OffersTests : GameTest
         Assert.Equal(48, (GameFSM.gameData.offerExpireDate - TimeManager.Instance.GetServerTime()).TotalHours, 2);
         Assert.Equal("offer_1 300 2:Fighter_Statue_Marble:R3,1:Fighter_Statue_Gold:R5 1:LootTables/InitialTable/StartTable:R4 5:ForgeStone Reward:NONE 3:TransmutableStone R1 Reward:R1 2:Items/Consumables/Potion:NONE", Describe(GameFSM.gameData.currentOffer));
 
-        StoreStandIn.Prices["offer_1"] = "2,99 €";
+        StandInStore.Prices["offer_1"] = "2,99 €";
         BravoShopItem item = Make<BravoShopItem>(i => { i.premiumAndroidProductId = i.inGameItemName = "offer_1"; i.isOffer = true; });
         Make<FENLAREXShopManager>(s => { s.shopItems = new[] { item }; typeof(ShopManager).GetField("rewardGenerator", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(s, offers.rewardGenerator); });
         CityHud hud = Make<CityHud>(h => { h.merchantWindow = Make<MerchantWindow>(w => w.offerColumn = Make<OfferColumn>()); h.pendingGiftsRewardsWindow = Make<PendingGiftsRewardsWindow>(); });
@@ -76,7 +76,7 @@ public class OffersTests : GameTest
         Click(button.button);
         Assert.True(hud.merchantWindow.IsOpened);
 
-        StoreStandIn.PayNextPurchases = true;
+        StandInStore.PayNextPurchases = true;
         item.Buy();
         Assert.False(button.gameObject.activeSelf);
         Assert.Single(GameFSM.gameData.pendingRewards);

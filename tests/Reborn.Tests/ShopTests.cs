@@ -18,10 +18,10 @@ public class ShopTests : GameTest
 
     public ShopTests()
     {
-        StoreStandIn.Prices["hardCoinPack1"] = "1,99 €";
-        StoreStandIn.Prices["starterPack"] = "4,99 €";
-        StoreStandIn.Prices["offerPack"] = "2,99 €";
-        StoreStandIn.Prices["vipSubscription"] = "9,99 €";
+        StandInStore.Prices["hardCoinPack1"] = "1,99 €";
+        StandInStore.Prices["starterPack"] = "4,99 €";
+        StandInStore.Prices["offerPack"] = "2,99 €";
+        StandInStore.Prices["vipSubscription"] = "9,99 €";
         game = Boot(true, typeof(EventTracker), typeof(FENLAREXResourcesManager), typeof(CityManager), typeof(CityHud), typeof(MapHud));
         FENLAREXResourcesManager.Instance.Initialize(GameFSM.gameData);
         CityHud.Instance.pendingGiftsRewardsWindow = Make<PendingGiftsRewardsWindow>();
@@ -120,7 +120,7 @@ public class ShopTests : GameTest
         Assert.Empty(GameFSM.gameData.pendingRewards);
         Assert.Equal(0, HardCoins());
 
-        StoreStandIn.PayNextPurchases = true;
+        StandInStore.PayNextPurchases = true;
         CityManager.Instance.Fsm.ChangeState(CityManager.Instance.minigameState);
         coins.Buy();
         Assert.Equal(1200, HardCoins());
@@ -161,7 +161,7 @@ public class ShopTests : GameTest
     [Fact]
     public void Buy_NonConsumableIsOwnedOnceOfferIsRegisteredAndSubscriptionTakesOnlyALaterExpiry()
     {
-        StoreStandIn.PayNextPurchases = true;
+        StandInStore.PayNextPurchases = true;
         BravoShopItemButton button = ItemButton(starter, true);
         Click(button.buyButton);
         Assert.True(starter.IsPurchased());
@@ -189,7 +189,7 @@ public class ShopTests : GameTest
     {
         BravoShopRestoreButton restore = Make<BravoShopRestoreButton>(r => r.restoreButton = MakeButton());
         Assert.False(restore.gameObject.activeSelf);
-        StoreStandIn.PayNextPurchases = true;
+        StandInStore.PayNextPurchases = true;
         vip.Buy();
         GameFSM.gameData = new GameData();
         Click(restore.restoreButton);

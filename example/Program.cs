@@ -11,7 +11,7 @@ public static class Program
         boot.AddComponent<SaveGameManager>();
         boot.AddComponent<TimeManager>();
         boot.AddComponent<FENLAREXOnlineManager>();
-        boot.AddComponent<FENLAREXResourcesManager>();
+        boot.AddComponent<FENLAREXResourcesManager>().resourcesDefinition = Resources.Load<FENLAREXResourcesDefinition>("ResourcesDefinition");
         boot.AddComponent<FENLAREXTaskManager>();
         boot.AddComponent<LocalNotificationsManager>();
         boot.AddComponent<HelpShiftManager>();
@@ -19,6 +19,7 @@ public static class Program
         boot.AddComponent<EventTracker>();
         boot.AddComponent<SoundManager>();
         GameFSM gameFSM = boot.AddComponent<GameFSM>();
+        Helpshift.HelpshiftSdk.getInstance().UnityGameObject = boot.name;
 
         gameFSM.fsm.OnStateChange += (_old, _new) => Console.WriteLine("FSM state: " + _new);
         GameFSM.OnOnlineInitialized += () => Console.WriteLine("Online initialized");

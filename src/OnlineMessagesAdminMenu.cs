@@ -41,6 +41,7 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
     {
         // Subscribe before starting the bootstrap so the initialized event cannot fire before this
         // handler is attached.
+        GameFSM.OnOnlineInitialized -= this.InitializeMessagesScreen;
         GameFSM.OnOnlineInitialized += this.InitializeMessagesScreen;
 
         // The backend choice has to be set before the bootstrap runs, since the bootstrap requests
@@ -53,6 +54,7 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 
     public void LoginLive()
     {
+        GameFSM.OnOnlineInitialized -= this.InitializeMessagesScreen;
         GameFSM.OnOnlineInitialized += this.InitializeMessagesScreen;
 
         GameSparksSettings.PreviewBuild = false;
@@ -62,8 +64,8 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs once per login; it unsubscribes itself so a later re-initialization does not add
-    /// listeners again.
+    /// Runs once per accepted login, as each press removes before adding; it unsubscribes itself
+    /// so a later re-initialization does not add listeners again.
     /// </summary>
     public void InitializeMessagesScreen()
     {

@@ -1,5 +1,8 @@
-// Stand-in for the Helpshift support SDK: records what the game gives it and reports the notification count a host or test sets.
+// Stand-in for the Helpshift support SDK: records what the game gives it and reports the notification count a host or test sets;
+// an asynchronous count request is answered on a later frame with didReceiveNotificationCount sent to the object named in UnityGameObject.
+using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Helpshift
 {
@@ -14,6 +17,7 @@ namespace Helpshift
         public Dictionary<string, object> MetaData;
         public int NotificationCount;
         public int NotificationCountRequests;
+        public string UnityGameObject;
         public readonly List<string> ShownScreens = new List<string>();
 
         public static HelpshiftSdk getInstance() => instance;
@@ -27,6 +31,7 @@ namespace Helpshift
             instance.MetaData = null;
             instance.NotificationCount = 0;
             instance.NotificationCountRequests = 0;
+            instance.UnityGameObject = null;
             instance.ShownScreens.Clear();
         }
 
@@ -78,7 +83,25 @@ namespace Helpshift
         public int getNotificationCount(bool _isAsync)
         {
             NotificationCountRequests++;
+            if (_isAsync && UnityGameObject != null)
+            {
+                new GameObject("[Helpshift]").AddComponent<HelpshiftCountAnswer>();
+            }
             return NotificationCount;
+        }
+    }
+
+    internal sealed class HelpshiftCountAnswer : MonoBehaviour
+    {
+        private void Update()
+        {
+            HelpshiftSdk sdk = HelpshiftSdk.getInstance();
+            GameObject target = Array.Find(FindObjectsOfType<GameObject>(), go => go.name == sdk.UnityGameObject);
+            if (target != null)
+            {
+                Array.ForEach(target.components.ToArray(), c => Engine.Send(c, "didReceiveNotificationCount", sdk.NotificationCount.ToString()));
+            }
+            Destroy(gameObject);
         }
     }
 }

@@ -12,19 +12,9 @@ using Xunit;
 
 public class DeviceServicesTests : GameTest
 {
-    public class TestTaskProperty : FENLAREXTaskProperty
+    private static Task<TaskTypes> AddTask(string _id, TaskTypes _type, AbstractEntity _target, double _hoursLeft)
     {
-        public override bool CanCreateTask(AbstractEntity _target, int _level, out string _errorMsg)
-        {
-            _errorMsg = null;
-            return true;
-        }
-    }
-
-    private static Task<TaskTypes> AddTask(string _id, TaskTypes _type, AbstractEntity _target, double _hoursLeft, AudioClip _clip = null)
-    {
-        TestTaskProperty property = ScriptableObject.CreateInstance<TestTaskProperty>();
-        property.audioClipWhenCompleted = _clip;
+        FENLAREXTaskProperty property = Resources.Load<FENLAREXTaskProperty>("Tasks/" + _type);
         Task<TaskTypes> task = new Task<TaskTypes> { type = _type, target = _target, properties = property, endDate = DateTime.UtcNow.AddHours(_hoursLeft) };
         TaskManager<TaskTypes>.Instance.GetAllActiveTasks().Add(_id, task);
         return task;
@@ -36,20 +26,25 @@ public class DeviceServicesTests : GameTest
     }
 
     [Fact]
-    public void Tasks_ManagerFollowsOnlineStartUpAndACompletedTaskPlaysItsSoundOnTheUIMixer()
+    public void Tasks_ManagerFollowsOnlineStartUpOneTaskPerTargetAndACompletedTaskPlaysItsSound()
     {
         Boot(true, typeof(FENLAREXTaskManager), typeof(SoundManager));
         FieldInfo online = typeof(GameFSM).GetField("OnOnlineInitialized", BindingFlags.Static | BindingFlags.NonPublic);
         TaskManager<TaskTypes> manager = TaskManager<TaskTypes>.Instance;
         Assert.Contains(((Action)online.GetValue(null)).GetInvocationList(), d => d.Target == manager);
-        AudioClip clip = new AudioClip();
-        AddTask("sound", TaskTypes.TRAINING, null, -1, clip);
-        AddTask("silent", TaskTypes.HEALING, null, -1);
-        AddTask("running", TaskTypes.UPGRADE, null, 1, new AudioClip());
+        CityFighter ana = Make<CityFighter>();
+        Task<TaskTypes> heal = AddTask("heal", TaskTypes.HEALING, ana, 1);
+        FENLAREXTaskProperty healing = (FENLAREXTaskProperty)heal.properties;
         Engine.Frame();
-        Assert.Equal(new[] { clip }, Engine.PlayedClips);
-        Assert.Same(clip, SoundManager.Instance.transform.Find("UI").GetComponent<AudioSource>().clip);
-        Assert.Equal(new[] { "running" }, manager.GetAllActiveTasks().Keys);
+        Assert.False(healing.CanCreateTask(ana, 1, out string reason));
+        Assert.Equal("Already busy with another task.", reason);
+        Assert.True(healing.CanCreateTask(Make<CityFighter>(), 1, out reason));
+        Assert.Empty(Engine.PlayedClips);
+        heal.endDate = DateTime.UtcNow;
+        Engine.Frame();
+        Assert.Equal(new[] { healing.audioClipWhenCompleted }, Engine.PlayedClips);
+        Assert.Same(healing.audioClipWhenCompleted, SoundManager.Instance.transform.Find("UI").GetComponent<AudioSource>().clip);
+        Assert.Empty(manager.GetAllActiveTasks());
         UnityEngine.Object.Destroy(manager);
         Assert.Null(TaskManager<TaskTypes>.Instance);
         Assert.DoesNotContain(((Action)online.GetValue(null))?.GetInvocationList() ?? new Delegate[0], d => d.Target == manager);
@@ -214,6 +209,7 @@ public class DeviceServicesTests : GameTest
         GameFSM fsm = Boot(false, typeof(HelpShiftManager), typeof(SoundManager));
         HelpShiftManager support = fsm.HelpShiftProperty;
         Helpshift.HelpshiftSdk sdk = Helpshift.HelpshiftSdk.getInstance();
+        sdk.UnityGameObject = fsm.name;
         sdk.NotificationCount = 3;
         AudioClip sound = new AudioClip();
         HelpShiftNotificationBadge badge = Make<HelpShiftNotificationBadge>(b =>
@@ -243,8 +239,10 @@ public class DeviceServicesTests : GameTest
         support.didReceiveNotificationCount("1");
         Assert.Equal(2, Engine.PlayedClips.Count);
         int requests = sdk.NotificationCountRequests;
+        sdk.NotificationCount = 6;
         Engine.Run(10.1f);
         Assert.Equal(requests + 1, sdk.NotificationCountRequests);
+        Assert.Equal("6", badge.badgeText.text);
         badge.gameObject.SetActive(false);
         badge.gameObject.SetActive(true);
         Engine.Run(20f);

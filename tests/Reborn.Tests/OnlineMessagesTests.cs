@@ -45,14 +45,11 @@ public class OnlineMessagesTests : GameTest
             m.playerIds.transform.SetParent(new GameObject("idsRow").transform, false);
             m.templateToShowSelectedMessage = Make<OnlineMessagesAdminMenuMessageInfo>(Fill, m.messagesScreen.transform);
         });
-        if (_preview)
-        {
-            admin.LoginPreview();
-        }
-        else
-        {
-            admin.LoginLive();
-        }
+        Action login = _preview ? admin.LoginPreview : admin.LoginLive;
+        GS.Responder = r => GSData.FromJson("{\"error\":{}}");
+        login();
+        GS.Responder = GS.Echo;
+        login();
         Engine.Frame();
         return admin;
     }
@@ -86,7 +83,9 @@ public class OnlineMessagesTests : GameTest
         bool disabledWhileSending = false;
         GS.Responder = r => { disabledWhileSending = !admin.sendButton.Button.interactable; return GS.Echo(r); };
         admin.playerIds.text = "p1,p2";
+        int requests = GS.Requests.Count;
         Click(admin.sendButton);
+        Assert.Equal(requests + 1, GS.Requests.Count);
         Assert.Equal("SendOnlineMessage", GS.Requests.Last().GetString("eventKey"));
         OnlineMessage sent = Sent();
         Assert.Equal(("MSG_GIFT_TITLE", "MSG_GIFT_TEXT", "MSG_SOURCE_STUDIO", "p1,p2"), (sent.titleKey, sent.descriptionKey, sent.source, sent.targetPlayerIds));

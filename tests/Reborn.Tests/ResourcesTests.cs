@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -42,10 +43,8 @@ public class ResourcesTests : GameTest
     [Fact]
     public void Resources_InitializeOverwriteIconsAndLastPayment()
     {
-        Sprite gold = new Sprite();
         FENLAREXResourcesManager manager = BootResources();
-        manager.resourcesDefinition = ScriptableObject.CreateInstance<FENLAREXResourcesDefinition>();
-        manager.resourcesDefinition.resourcesArray = new[] { new FENLAREXResourcesIcons { type = ResourceTypes.GOLD, icon = gold } };
+        manager.resourcesDefinition = Resources.Load<FENLAREXResourcesDefinition>("ResourcesDefinition");
         GameData data = new GameData { resources = { { "GOLD", 100 }, { "FAME", 7 } } };
         manager.Initialize(data);
         manager.Initialize((GameData)null);
@@ -65,8 +64,7 @@ public class ResourcesTests : GameTest
         Assert.Equal(8, other.resources["GOLD"]);
         Assert.Equal(0, data.resources["GOLD"]);
 
-        Assert.Same(gold, manager.GetResourceIcon(ResourceTypes.GOLD).icon);
-        Assert.Null(manager.GetResourceIcon(ResourceTypes.FAME));
+        Assert.All(Enum.GetValues<ResourceTypes>(), t => Assert.Equal(t, manager.GetResourceIcon(t).type));
     }
 
     [Fact]

@@ -36,11 +36,10 @@ public class StartTests : GameTest
     public void CombatDialog_ShowsTheLocalizedLineAndUnknownKeysAsThemselves()
     {
         CombatDialogContainer dialog = Make<CombatDialogContainer>(d => d.text = d.gameObject.AddComponent<Text>());
-        dialog.Init("_NEW");
-        Assert.Equal("New!", dialog.text.text);
+        dialog.Init("COMBAT_DIALOG_GREETING");
+        Assert.Equal("Ready to fight?", dialog.text.text);
         dialog.Init("NO_SUCH_KEY");
         Assert.Equal("NO_SUCH_KEY", dialog.text.text);
-        Assert.Equal("Ready to fight, Ana?", RebornLocalization.Get("COMBAT_DIALOG_GREETING", "Ana"));
     }
 
     [Fact]

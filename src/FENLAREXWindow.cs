@@ -162,12 +162,13 @@ public abstract class FENLAREXWindow : MonoBehaviour
 
         // The count is read once because each Close pops from the stack during this loop.
         int stackLenght = openedWindowsStack == null ? 0 : openedWindowsStack.Count;
+        Stack<FENLAREXWindow> skipped = new Stack<FENLAREXWindow>();
 
         for (int i = 0; i < stackLenght; i++)
         {
 
-            // Peek returns the top entry each time; a skipped entry is not popped, so later
-            // iterations see the same window again.
+            // Peek returns the top entry each time; a skipped entry is set aside, so the next
+            // iteration sees the window below it, and is put back after the loop.
             FENLAREXWindow currentWindow = openedWindowsStack.Peek();
 
             if (currentWindow == null)
@@ -177,6 +178,13 @@ public abstract class FENLAREXWindow : MonoBehaviour
 
             if (currentWindow == null || currentWindow == _exceptThisOne || currentWindow.IsClosing)
             {
+                openedWindowsStack.Pop();
+                if (currentWindow != null)
+                {
+                    skipped.Push(currentWindow);
+                }
+                // The windows below a skipped top are hidden, so none of them closes normally.
+                first = false;
                 continue;
             }
 
@@ -194,6 +202,17 @@ public abstract class FENLAREXWindow : MonoBehaviour
                 currentWindow.IsOpened = true;
                 currentWindow.OnDisable();
             }
+        }
+
+        while (skipped.Count > 0)
+        {
+            openedWindowsStack.Push(skipped.Pop());
+        }
+
+        // A window that stays open keeps the camera off, though the last one closed turned it on.
+        if (openedWindowsStack != null && openedWindowsStack.Count > 0 && CameraBehaviour.Instance != null)
+        {
+            CameraBehaviour.Instance.ToggleCamera(false);
         }
 
         closingAll = false;
@@ -299,8 +318,9 @@ public abstract class FENLAREXWindow : MonoBehaviour
                     return;
                 }
 
-                // This is the last top-level window closing, so camera control is restored.
-                if (openedWindowsStack.Count == 1)
+                // This is the last top-level window closing (a popup is not on the stack), so
+                // camera control is restored.
+                if (openedWindowsStack.Count == (popUpWindow ? 0 : 1))
                 {
                     CameraBehaviour cameraBehaviour = CameraBehaviour.Instance;
                     if (cameraBehaviour != null)

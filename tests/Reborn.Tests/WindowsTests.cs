@@ -41,6 +41,14 @@ public class WindowsTests : GameTest
         Assert.True(camera.enabled);
         Assert.False(Rt(a).enabled);
         Assert.Equal(0, FENLAREXWindow.GetOpenedWindows());
+        FENLAREXWindow popup = Window<FENLAREXContainedWindow>(true);
+        popup.Open();
+        popup.Close();
+        Assert.True(camera.enabled);
+        a.Open();
+        popup.Open();
+        popup.Close();
+        Assert.False(camera.enabled);
     }
 
     [Fact]
@@ -62,6 +70,12 @@ public class WindowsTests : GameTest
         a.Open();
         Click(a.closeButton);
         Assert.Equal(0, FENLAREXWindow.GetOpenedWindows());
+        a.Open();
+        b.Open();
+        FENLAREXWindow.CloseAll(b);
+        Assert.Same(b, FENLAREXWindow.GetCurrentOpenedWindow());
+        Assert.Equal(1, FENLAREXWindow.GetOpenedWindows());
+        Assert.False(a.gameObject.activeSelf);
     }
 
     [Fact]

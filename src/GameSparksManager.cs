@@ -31,17 +31,16 @@ public partial class GameSparksManager : MonoBehaviour {
                             if (entry == null) {
                                 continue;
                             }
-                            // These reads run outside the try, so an entry without "_id" or "form"
-                            // can throw and end the whole parse before the callback is reached.
-                            string id = entry.GetGSData("_id").GetString("$oid");
-                            string type = entry.GetString("type");
-                            bool seen = entry.GetBoolean("seen") ?? false;
-                            bool consumed = entry.GetBoolean("consumed") ?? false;
-                            GSData form = entry.GetGSData("form");
-                            string extra = form.GetString("extra");
-                            // Any failure while building one item, such as a bad message payload,
-                            // skips just that entry and keeps the rest.
+                            // Any failure while building one item, such as an entry without "_id"
+                            // or "form" or a bad message payload, skips just that entry and keeps
+                            // the rest.
                             try {
+                                string id = entry.GetGSData("_id").GetString("$oid");
+                                string type = entry.GetString("type");
+                                bool seen = entry.GetBoolean("seen") ?? false;
+                                bool consumed = entry.GetBoolean("consumed") ?? false;
+                                GSData form = entry.GetGSData("form");
+                                string extra = form.GetString("extra");
                                 T item = null;
                                 switch (type) {
                                     case "OnlineMessage":

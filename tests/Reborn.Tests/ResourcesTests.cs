@@ -9,6 +9,7 @@ using Xunit;
 public class ResourcesTests : GameTest
 {
     const string Listing = "{\"scriptData\":{\"result\":[" +
+        "{\"type\":\"OnlineMessage\",\"form\":{}},{\"_id\":{\"$oid\":\"m0\"},\"type\":\"OnlineMessage\"}," +
         "{\"_id\":{\"$oid\":\"d1\"},\"type\":\"OrbDonation\",\"form\":{\"orbColor\":\"blue\",\"orbsDonated\":5}}," +
         "{\"_id\":{},\"type\":\"OrbDonation\",\"form\":{\"timestamp\":1234,\"orbColor\":\"green\",\"orbsDonated\":3}}," +
         "{\"_id\":{\"$oid\":\"d2\"},\"type\":\"OrbDonation\",\"consumed\":true,\"form\":{\"orbColor\":\"pink\",\"orbsDonated\":9}}," +

@@ -166,10 +166,10 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 
 		// Both fields must match d/M/yyyy H:m:s, for example 5/3/2017 9:7:0; anything else makes
 		// ParseExact throw a FormatException.
-		onlineMessage.dateOfExpiry = DateTime.ParseExact(this.dateOfExpiry.text, "d/M/yyyy H:m:s", System.Globalization.CultureInfo.InvariantCulture);
-		onlineMessage.deliveryDate = DateTime.ParseExact(this.deliveryDate.text, "d/M/yyyy H:m:s", System.Globalization.CultureInfo.InvariantCulture);
-		// The parsed value is compared directly with UTC now, so the typed time is read as UTC
-		// here.
+		onlineMessage.dateOfExpiry = DateTime.ParseExact(this.dateOfExpiry.text, "d/M/yyyy H:m:s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeLocal | System.Globalization.DateTimeStyles.AdjustToUniversal);
+		onlineMessage.deliveryDate = DateTime.ParseExact(this.deliveryDate.text, "d/M/yyyy H:m:s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeLocal | System.Globalization.DateTimeStyles.AdjustToUniversal);
+		// The typed time is local, as RefreshDates writes it, and is turned into UTC before it is
+		// compared with UTC now.
 		if (onlineMessage.deliveryDate < DateTime.UtcNow)
 		{
 			onlineMessage.deliveryDate = DateTime.UtcNow;

@@ -15,6 +15,8 @@ public abstract class GameTest
 {
     protected GameTest()
     {
+        Environment.SetEnvironmentVariable("TZ", null);
+        TimeZoneInfo.ClearCachedData();
         Engine.Reset();
         GS.Reset();
         DDNA.Instance.Reset();

@@ -62,6 +62,8 @@ public class OnlineMessagesTests : GameTest
     [Fact]
     public void AdminMenu_LogsInListsTheShippedMessagesAndSendsThePickedGift()
     {
+        Environment.SetEnvironmentVariable("TZ", "Etc/GMT-5");
+        TimeZoneInfo.ClearCachedData();
         OnlineMessagesAdminMenu admin = LoginAdmin(true);
         Assert.True(GameSparksSettings.PreviewBuild);
         Assert.False(admin.initialScreen.activeSelf);
@@ -91,7 +93,8 @@ public class OnlineMessagesTests : GameTest
         Assert.Equal(("MSG_GIFT_TITLE", "MSG_GIFT_TEXT", "MSG_SOURCE_STUDIO", "p1,p2"), (sent.titleKey, sent.descriptionKey, sent.source, sent.targetPlayerIds));
         Assert.Equal((OnlineMessageType.TYPE_GIFT, OnlineMessageTarget.TARGET_INDIVIDUAL, "Chests/WoodenChest"), (sent.messageType, sent.messageTarget, sent.chestModelPath));
         Assert.Equal("{\"chestModelPath\":\"Chests/WoodenChest\"}", sent.body);
-        Assert.Equal(delivery.AddDays(7), sent.dateOfExpiry);
+        Assert.Equal(TimeZoneInfo.ConvertTimeToUtc(delivery.AddDays(7)), sent.dateOfExpiry);
+        Assert.True(sent.deliveryDate <= DateTime.UtcNow);
         Assert.True(disabledWhileSending);
         Assert.True(admin.sendButton.Button.interactable);
         Assert.Equal(Color.green, admin.infoMessage.color);

@@ -97,8 +97,8 @@ public class ShopOffersManager : MonoBehaviour
         {
             if (!_response.HasErrors)
             {
-                // Appends to what earlier calls loaded, and ConfigureDates runs again on every
-                // entry.
+                // Replaces what earlier calls loaded, so a refresh holds each offer once.
+                TotalOffers.Clear();
                 TotalOffers.AddRange(_offers);
                 if (TotalOffers.Count > 0)
                 {
@@ -223,9 +223,10 @@ public class ShopOffersManager : MonoBehaviour
                     {
                         offer = GetOfferFromDictionary(Offerparameters);
                     }
-                    if (OnComplete != null)
-                        OnComplete(offer);
                 }
+                // A reply without parameters gives a null offer.
+                if (OnComplete != null)
+                    OnComplete(offer);
             }
             else
             {
@@ -247,8 +248,7 @@ public class ShopOffersManager : MonoBehaviour
         // For example "48" gives server time plus 48 hours. A missing or non-numeric value makes
         // double.Parse throw.
         offer.expiredDate = TimeManager.Instance.GetServerTime().AddHours(double.Parse(valueString));
-        // Statues, items and transmutables need their key present, because their parsers call
-        // Split on the value. Consumables and forge stones accept a missing value.
+        // A missing value gives an empty list for every reward kind.
         _Offerparameters.TryGetValue("limitedOfferStatues", out valueString);
         offer.chestReward.guaranteeStatues = OfferParseStatues(valueString);
         _Offerparameters.TryGetValue("limitedOfferItems", out valueString);
@@ -270,7 +270,7 @@ public class ShopOffersManager : MonoBehaviour
     public List<ChestReward.ItemOrLootTable> OfferParseStatues(string content)
     {
         List<ChestReward.ItemOrLootTable> lootTables = new List<ChestReward.ItemOrLootTable>();
-        string[] chestRewardStrings = content.Split('#');
+        string[] chestRewardStrings = (content ?? "").Split('#');
 
         for (int i = 0; i < chestRewardStrings.Length; i++)
         {
@@ -320,7 +320,7 @@ public class ShopOffersManager : MonoBehaviour
     public List<ChestReward.ItemOrLootTable> OfferParseLootTable(string content)
     {
         List<ChestReward.ItemOrLootTable> lootTables = new List<ChestReward.ItemOrLootTable>();
-        string[] chestRewardStrings = content.Split('#');
+        string[] chestRewardStrings = (content ?? "").Split('#');
 
         for (int i = 0; i < chestRewardStrings.Length; i++)
         {
@@ -387,7 +387,7 @@ public class ShopOffersManager : MonoBehaviour
     public List<ChestReward.ItemOrLootTable> OfferParseTransmutable(string content)
     {
         List<ChestReward.ItemOrLootTable> lootTables = new List<ChestReward.ItemOrLootTable>();
-        string[] chestRewardStrings = content.Split('#');
+        string[] chestRewardStrings = (content ?? "").Split('#');
 
         for (int i = 0; i < chestRewardStrings.Length; i++)
         {

@@ -86,7 +86,7 @@ public class OffersTests : GameTest
         Assert.Empty(GameFSM.gameData.pendingRewards);
 
         button.CheckOfferStatus();
-        DDNA.Instance.SetEngagementResponse("OffersRequest", Params("limitedOfferTime", "0", "limitedOfferStatues", "", "limitedOfferItems", "", "limitedOfferTransmutables", ""));
+        DDNA.Instance.SetEngagementResponse("OffersRequest", Params("limitedOfferTime", "0"));
         offers.DownloadMerchantOffers(null);
         Engine.Run(1.1f);
         Assert.False(button.gameObject.activeSelf);
@@ -99,11 +99,13 @@ public class OffersTests : GameTest
         ShopOffersManager offers = Offers();
         List<bool> results = new List<bool>();
         offers.DownloadMerchantOffers(results.Add);
+        DDNA.Instance.SetEngagementResponse("OffersRequest", new Dictionary<string, object>());
+        offers.DownloadMerchantOffers(results.Add);
         var cached = Params("limitedOfferTime", "1");
         cached["isCachedResponse"] = true;
         DDNA.Instance.SetEngagementResponse("OffersRequest", cached);
         offers.DownloadMerchantOffers(results.Add);
-        Assert.Equal(new[] { false, false }, results);
+        Assert.Equal(new[] { false, false, false }, results);
         Assert.Null(GameFSM.gameData.currentOffer);
 
         ShopOffer offer = offers.GetOfferFromDictionary(new Dictionary<string, string>
@@ -129,22 +131,23 @@ public class OffersTests : GameTest
         DDNA.Instance.SetEngagementResponse("TierRequest", Params("userTier", "2"));
         offers.GetTierAndDownloadEventOffers(results.Add);
         offers.GetAllEventsOffers(results.Add);
+        offers.GetAllEventsOffers(results.Add);
         GS.Responder = r => GSData.FromJson("{\"error\":{}}");
         offers.GetAllEventsOffers(results.Add);
         offers.GetTierAndDownloadEventOffers(results.Add);
         ShopOffersManager.OnEventOfferLoaded -= onLoaded;
         Assert.Equal(new object[] { 1, 2, 2 }, GS.Requests.Where(r => r.GetString("eventKey") == "GetEventOffer").Select(r => r.Get("tier")));
         Assert.Equal(new DateTime(1970, 1, 2), offers.CurrentEventOffer.endDate);
-        Assert.Equal(2, loaded);
+        Assert.Equal(3, loaded);
         Assert.Equal(new DateTime(1970, 1, 1, 0, 0, 1), offers.TotalOffers.Single().endDate);
 
-        DDNA.Instance.SetEngagementResponse("Trophit", Params("limitedOfferHC", "300", "limitedOfferTime", "0", "limitedOfferStatues", "", "limitedOfferItems", "", "limitedOfferTransmutables", ""));
+        DDNA.Instance.SetEngagementResponse("Trophit", Params("limitedOfferHC", "300", "limitedOfferTime", "0"));
         offers.DownloadAtributtionGift(results.Add);
         offers.DownloadAtributtionGift(results.Add);
         RewardsRegistry gift = GameFSM.gameData.pendingRewards.Single();
         Assert.True(gift.isAGift && GameFSM.gameData.isClaimedAttributionGift);
         Assert.Equal(300, gift.rewards.Single().quantity);
         Assert.Single(DDNA.Instance.RequestedEngagements, e => e.DecisionPoint == "Trophit");
-        Assert.Equal(new[] { true, true, true, false, false, true, true }, results);
+        Assert.Equal(new[] { true, true, true, true, false, false, true, true }, results);
     }
 }

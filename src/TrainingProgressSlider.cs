@@ -8,8 +8,8 @@ public class TrainingProgressSlider : MonoBehaviour
     public Slider trainBackSlider;
 
     /// <summary>
-    /// A single sequence is built in Awake and kept for the life of the component, so the loss-near
-    /// animation appends to it on every call.
+    /// A sequence plays once and then takes no more tweens, so each loss-near animation builds a
+    /// new one.
     /// </summary>
     private Sequence trainingBars;
 
@@ -34,6 +34,7 @@ public class TrainingProgressSlider : MonoBehaviour
     {
         if (traininglossNear)
         {
+            trainingBars = DOTween.Sequence();
             if (trainingBars != null)
             {
                     // The back bar animates to the current training value while the front bar

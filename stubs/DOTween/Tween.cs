@@ -128,16 +128,15 @@ namespace DG.Tweening
 
         internal Sequence Insert(float _start, Tween _tween)
         {
+            // A sequence that has started is locked: a tween given to it plays on its own and a callback is dropped.
+            if (started)
+            {
+                return this;
+            }
             _tween.parent = this;
             DOTween.Remove(_tween);
             parts.Add((_start, _tween));
             LastStart = _start;
-            if (completed)
-            {
-                elapsed = Math.Min(elapsed, delay + duration);
-                completed = false;
-                DOTween.Add(this);
-            }
             duration = Math.Max(duration, _start + _tween.delay + _tween.Duration);
             return this;
         }

@@ -103,6 +103,9 @@ public class FightersTests : GameTest
         Assert.Equal(3f, loss.trainBackSlider.value);
         Assert.Equal(2f, loss.trainFrontSlider.value);
         Assert.Equal(2, Engine.PlayedClips.Count);
+        loss.Initialize(fighter, true, Ease.Linear, null, sound);
+        Engine.Run(1.1f);
+        Assert.Equal(3, Engine.PlayedClips.Count);
     }
 
     [Fact]

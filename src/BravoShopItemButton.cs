@@ -55,8 +55,7 @@ public class BravoShopItemButton : MonoBehaviour
 
     void Initialize()
     {
-        // shopItem is read here before the null check that follows.
-        if(disabledSubscriptionsInAndroid && shopItem.isSubcription)
+        if(disabledSubscriptionsInAndroid && shopItem != null && shopItem.isSubcription)
         {
             gameObject.SetActive(false);
             return;
@@ -76,8 +75,7 @@ public class BravoShopItemButton : MonoBehaviour
             buyButton.enabled = false;
         }
 
-        // This is unsubscribed in OnDisable. Calling Initialize again through ChangeItem
-        // subscribes again.
+        // This is unsubscribed in OnDisable, and from the previous item in ChangeItem.
         shopItem.OnStatusChangeEvent += ShopItemStatusChange;
 
         SetPriceAndText();
@@ -122,6 +120,10 @@ public class BravoShopItemButton : MonoBehaviour
 
     public void ChangeItem(BravoShopItem _item)
     {
+        if (shopItem != null)
+        {
+            shopItem.OnStatusChangeEvent -= ShopItemStatusChange;
+        }
         shopItem = _item;
         Initialize();
     }

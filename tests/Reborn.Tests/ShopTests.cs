@@ -107,6 +107,8 @@ public class ShopTests : GameTest
         Click(subscription.buyButton);
         Assert.True(shopWindow.subscriptionInfoWindow.activeSelf);
         Assert.Empty(GameFSM.gameData.purchases);
+        subscription.disabledSubscriptionsInAndroid = true;
+        subscription.ChangeItem(null);
     }
 
     [Fact]

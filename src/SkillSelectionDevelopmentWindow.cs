@@ -20,6 +20,7 @@ public class SkillSelectionDevelopmentWindow : MonoBehaviour
 	public void Open(FighterData _myFighter, SkillScriptableObject _currentSkill, int _currentSkillLevel, bool _passive)
     {
 		this.gameObject.SetActive(true);
+		this.selectedSkill = null;
 		List<SkillScriptableObject> createdSkills = new List<SkillScriptableObject>();
 
 		if (_passive)
@@ -77,6 +78,11 @@ public class SkillSelectionDevelopmentWindow : MonoBehaviour
 		skillRowTemplate.gameObject.SetActive(false);
 
 		this.selectButton.onClick.AddListener(() => {
+			// Select does nothing, and the window stays open, until a row is chosen.
+			if (selectedSkill == null)
+			{
+				return;
+			}
 			if (_currentSkill != null)
 			{ 
 				if (_myFighter.SkillExist(_currentSkill.ID(), _passive))
@@ -84,8 +90,6 @@ public class SkillSelectionDevelopmentWindow : MonoBehaviour
 					_myFighter.RemoveSkill(_currentSkill.ID(), _passive);
 				}
 			}
-			// Throws if Select is pressed before any row was chosen, because selectedSkill is
-			// still null.
 			if (_myFighter.SkillExist(selectedSkill.ID(), _passive))
 			{
 				_myFighter.RemoveSkill(selectedSkill.ID(), _passive);

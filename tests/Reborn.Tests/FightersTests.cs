@@ -209,6 +209,9 @@ public class FightersTests : GameTest
 
         slots[0].selectSkillButton.onClick.Invoke();
         picker.unselectButton.onClick.Invoke();
+        slots[0].selectSkillButton.onClick.Invoke();
+        picker.selectButton.onClick.Invoke();
+        picker.closeButton.onClick.Invoke();
         Assert.Empty(fighter.activeSkills);
         Assert.Equal("ActiveSkill1", slots[0].nameLabel.text);
 

@@ -13,6 +13,9 @@ public class FENLAREXShopMessagePopup : BravoShopMessagePopup
 
         Vector3 pos = messageTr.localPosition;
 
+        // A slide-out still pending from an earlier message is dropped.
+        messageTr.DOKill();
+
         // The popup starts 2000 units off to the left and slides in to x 0.
         pos.x = -2000f;
 

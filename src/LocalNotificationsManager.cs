@@ -57,11 +57,8 @@ public class LocalNotificationsManager : MonoBehaviour
             notificationsEnabled = GameFSM.userSaveGame.localNotifications;
         }
 
-        // The lambda is added on every Start and is never removed from the static event.
-        GoogleCloudMessagingManager.registrationSucceededEvent += (regId) =>
-        {
-            androidRegistratioId = regId;
-        };
+        // Removed from the static event again in OnDestroy.
+        GoogleCloudMessagingManager.registrationSucceededEvent += HandleRegistrationSucceeded;
 
         // Clear all notifications when opening the game
         ClearNotifications();
@@ -69,7 +66,13 @@ public class LocalNotificationsManager : MonoBehaviour
 
     void OnDestroy()
     {
+        GoogleCloudMessagingManager.registrationSucceededEvent -= HandleRegistrationSucceeded;
         Instance = null;
+    }
+
+    void HandleRegistrationSucceeded(string regId)
+    {
+        androidRegistratioId = regId;
     }
    
 

@@ -162,7 +162,7 @@ public class OnlineMessagingMenu : MonoBehaviour
 		message.descriptionKey = descriptionKey.text;
 		message.body = jsonBody.text;
 		// Strips line breaks so an id list pasted across several lines becomes one string.
-		message.targetPlayerIds = playerIds.text.Replace(System.Environment.NewLine, string.Empty);
+		message.targetPlayerIds = playerIds.text.Replace("\r", string.Empty).Replace("\n", string.Empty);
 		message.targetGroupId = groupId.text;
 		message.customTargetQuery = customTargetQuery.text;
 		message.source = "Studio Support";

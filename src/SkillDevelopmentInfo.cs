@@ -21,10 +21,8 @@ public class SkillDevelopmentInfo : MonoBehaviour
 		bool passive = false;
 		string skillId = null;
 
-		// Reads Keys.Count before the null checks below, so a null skills dictionary throws here
-		// first.
-		string[] keysActive = new string[_fighter.activeSkills.Keys.Count];
-		string[] keysPassive = new string[_fighter.passiveSkills.Keys.Count];
+		string[] keysActive = new string[_fighter.activeSkills?.Keys.Count ?? 0];
+		string[] keysPassive = new string[_fighter.passiveSkills?.Keys.Count ?? 0];
 
 		if (_fighter.activeSkills != null)
         {
@@ -44,7 +42,7 @@ public class SkillDevelopmentInfo : MonoBehaviour
 			if (_fighter.activeSkills != null && _fighter.activeSkills.Count > 0)
 				skillId = keysActive[0] ;
 		}
-		else if (unlockType == UnlockTypes.ActiveSkill2 && _fighter.activeSkills.Count > 1)
+		else if (unlockType == UnlockTypes.ActiveSkill2 && _fighter.activeSkills?.Count > 1)
 		{
 			if (_fighter.activeSkills != null && _fighter.activeSkills.Count > 1)
 				skillId = keysActive[1];

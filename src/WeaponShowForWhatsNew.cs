@@ -22,6 +22,16 @@ public class WeaponShowForWhatsNew : MonoBehaviour
             newMat.SetTexture("_MainTex", originalMat.GetTexture("_MainTex"));
             newMat.SetTexture("_MOSE", originalMat.GetTexture("_MOSE"));
             newMat.SetTexture("_BumpMap", originalMat.GetTexture("_BumpMap"));
+            Destroy(originalMat);
+        }
+    }
+
+    void OnDestroy()
+    {
+        // The renderer's own material instance, made in Start, goes with the preview.
+        if (GetComponent<Renderer>() != null)
+        {
+            Destroy(GetComponent<Renderer>().material);
         }
     }
 

@@ -42,6 +42,11 @@ namespace DG.Tweening
             tweens.Remove(_tween);
         }
 
+        internal static int Kill(object _target)
+        {
+            return tweens.RemoveAll(t => t.target == _target);
+        }
+
         internal static Tweener To<T>(object _target, Func<T> _getter, Action<T> _setter, T _end, float _duration, Func<T, T, float, T> _evaluate)
         {
             return Add(new ValueTweener<T>(_target, _getter, _setter, _end, _duration, _evaluate));

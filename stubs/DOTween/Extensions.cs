@@ -12,6 +12,11 @@ namespace DG.Tweening
             return DOTween.To(_target, () => _target.localPosition, v => _target.localPosition = v, _endValue, _duration, Lerp.Vector);
         }
 
+        public static int DOKill(this Component _target)
+        {
+            return DOTween.Kill(_target);
+        }
+
         public static Tweener DOLocalMoveX(this Transform _target, float _endValue, float _duration)
         {
             return DOTween.To(_target, () => _target.localPosition.x, x =>

@@ -11,14 +11,14 @@ using Newtonsoft.Json.Linq;
 
 public partial class GameSparksManager : MonoBehaviour {
 
-    private sealed partial class ss<T> where T : class {
+    private sealed partial class PlayerMessagesReply<T> where T : class {
 
         /// <summary>
         /// Turns the "result" list from a log-event reply into typed items and always hands them to
         /// the callback, even when the reply has errors; in that case the list is empty and the
         /// flag is false.
         /// </summary>
-        internal void elt(LogEventResponse response) {
+        internal void OnResponse(LogEventResponse response) {
             List<T> results = new List<T>();
             if (!response.HasErrors) {
                 GSData scriptData = response.ScriptData;

@@ -15,8 +15,7 @@ public class LocalNotificationsManager : MonoBehaviour
     public AudioClip notificationSound;
     private static LocalNotificationsManager instance;
     private bool notificationsEnabled;
-    private readonly string ANDROIDGAMEID = "YOUR_GCM_SENDER_ID";
-    private static Action<string> awc;
+    private readonly string GCM_SENDER_ID = "YOUR_GCM_SENDER_ID";
     private string androidRegistratioId = string.Empty;
     #endregion
 
@@ -84,10 +83,7 @@ public class LocalNotificationsManager : MonoBehaviour
     /// </summary>
     public bool AreNotificationsEnabled()
     {
-        bool toReturn = false;
-        toReturn = GameFSM.userSaveGame.localNotifications;
-
-        return toReturn;
+        return GameFSM.userSaveGame.localNotifications;
     }
 
     /// <summary>
@@ -121,7 +117,7 @@ public class LocalNotificationsManager : MonoBehaviour
     /// </summary>
     public IEnumerator InitializeForPushNotificationsCoroutine(Action<String> _onComplete)
     {
-        GoogleCloudMessaging.register(ANDROIDGAMEID);
+        GoogleCloudMessaging.register(GCM_SENDER_ID);
         yield return new WaitForSeconds(1);
         if (androidRegistratioId != string.Empty)
         {
@@ -218,10 +214,10 @@ public class LocalNotificationsManager : MonoBehaviour
             // Task notifications never increment androidNotificationsCount, so all of them share
             // the current count as cancelsNotificationId.
             cfg.cancelsNotificationId = androidNotificationsCount;
-            var idId = EtceteraAndroid.scheduleNotification(cfg);
+            var notificationId = EtceteraAndroid.scheduleNotification(cfg);
             // Every scheduled id is stored in the save so ClearNotifications can cancel it on the
             // next resume or launch.
-            GameFSM.userSaveGame.androidNotificationsId.Add(idId);
+            GameFSM.userSaveGame.androidNotificationsId.Add(notificationId);
         }
 
         return toReturn;
@@ -290,8 +286,8 @@ public class LocalNotificationsManager : MonoBehaviour
             // clear.
             androidNotificationsCount++;
             cfg.cancelsNotificationId = androidNotificationsCount;
-            var idId = EtceteraAndroid.scheduleNotification(cfg);
-            GameFSM.userSaveGame.androidNotificationsId.Add(idId);
+            var notificationId = EtceteraAndroid.scheduleNotification(cfg);
+            GameFSM.userSaveGame.androidNotificationsId.Add(notificationId);
         }
     }
 

@@ -32,7 +32,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow
 
     GenericItemData myItem;
 
-    int lastLevelIdx;
+    int lastLevelCapacity;
 
     public void Init()
     {
@@ -102,7 +102,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow
                 itemsToLoad = GameFSM.gameData.inventoryConsumable.GetAllItems();
                 consumablesAmount = itemsToLoad.Count;
                 itemsToLoad.AddRange(GameFSM.gameData.inventoryConsumable.GetAllOverflowItems());
-                endIndex = lastLevelIdx;
+                endIndex = lastLevelCapacity;
                 isSoulsStone = false;
                 break;
 
@@ -289,11 +289,9 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow
         myBuilding = _building;        
         storeHouse = myBuilding.GetComponent<Storehouse>();
 
-        lastLevelIdx = 0;
-
         slots = new List<FENLAREXSlotUI>(); //Re-create slot list   
         // Empty slots are padded up to the capacity of the highest level in maxItemsAllowed.
-        lastLevelIdx = storeHouse.GetItemCapacity(storeHouse.maxItemsAllowed.Length - 1);
+        lastLevelCapacity = storeHouse.GetItemCapacity(storeHouse.maxItemsAllowed.Length - 1);
 
         // decorate
         if(storehouseLevel != null) storehouseLevel.text = RebornLocalization.Get("_LEVEL") + " " + myBuilding.GetLevel().ToString();
@@ -350,8 +348,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow
     /// </summary>
     protected List<ConsumableItemData> GetListRaritySort(List<ConsumableItemData> _list)
     {
-        List<ConsumableItemData> listToReturn = new List<ConsumableItemData>();
-        listToReturn = _list;
+        List<ConsumableItemData> listToReturn = _list;
         for (int i = 0; i < listToReturn.Count; i++)
         {
             for (int j = i + 1; j < listToReturn.Count; j++)

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DeltaDNA;
 using GameSparks.Api.Responses;
-using HSMiniJSON;
 
 public class ShopOffersManager : MonoBehaviour
 {
@@ -139,11 +138,9 @@ public class ShopOffersManager : MonoBehaviour
         Engagement gameParameter = new Engagement(EVENT_OFFERS_PLAYER_TIER_ID);
         DDNA.Instance.RequestEngagement(gameParameter, (response) =>
         {
-            string myJson = Json.Serialize(response);
             object responseObject;
-            Dictionary<string, object> parameters = new Dictionary<string, object>();
             response.TryGetValue("parameters", out responseObject);
-            parameters = (Dictionary<string, object>)responseObject;
+            Dictionary<string, object> parameters = (Dictionary<string, object>)responseObject;
             // -1 marks "no tier found". A server value of -1 is therefore also treated as failure.
             // int.Parse throws on a non-numeric userTier.
             int result = -1;
@@ -176,8 +173,7 @@ public class ShopOffersManager : MonoBehaviour
     {
         if (_offer != null)
         {
-            ChestReward.ChestRewardInfo chestTest = _offer.chestReward;
-            RewardsRegistry reward = CreateReward(chestTest, "Gift_Chest");
+            RewardsRegistry reward = CreateReward(_offer.chestReward, "Gift_Chest");
             reward.isAGift = true;
             // The claimed flag is set in the same step that stores the pending gift reward.
             GameFSM.gameData.isClaimedAttributionGift = true;
@@ -204,11 +200,9 @@ public class ShopOffersManager : MonoBehaviour
                 isCachedResponse = (bool)cachedResponse;
             if (!isCachedResponse)
             {
-                string myJson = Json.Serialize(response);
                 object responseObject;
-                Dictionary<string, object> parameters = new Dictionary<string, object>();
                 response.TryGetValue("parameters", out responseObject);
-                parameters = (Dictionary<string, object>)responseObject;
+                Dictionary<string, object> parameters = (Dictionary<string, object>)responseObject;
                 Dictionary<string, string> Offerparameters = new Dictionary<string, string>();
                 if (parameters != null)
                 {
@@ -451,7 +445,7 @@ public class ShopOffersManager : MonoBehaviour
                 if (splittedString.Length > 1)
                 {
                     lootTable.quantityOrRolls = int.Parse(splittedString[0]);
-                    lootTable.itemOrPath = splittedString[1].ToString();
+                    lootTable.itemOrPath = splittedString[1];
                     lootTables.Add(lootTable);
                 }
             }
@@ -461,12 +455,8 @@ public class ShopOffersManager : MonoBehaviour
     }
     public RewardsRegistry CreateReward(ChestReward.ChestRewardInfo _chestReward, string _chestModelPath)
     {
-        RewardsRegistry registry = new RewardsRegistry();
-
         // Rewards scale with the fighters' tweaked meta level at the moment of creation.
-        int hqLevel = GameFSM.gameData.GetFightersTweakedMetalevel();
-        registry = rewardGenerator.GenerateReward(_chestReward, hqLevel, _chestModelPath, false);
-
-        return registry;
+        int lootMetalevel = GameFSM.gameData.GetFightersTweakedMetalevel();
+        return rewardGenerator.GenerateReward(_chestReward, lootMetalevel, _chestModelPath, false);
     }
 }

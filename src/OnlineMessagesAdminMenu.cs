@@ -16,7 +16,7 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 	public OnlineMessagesSO[] messages;
 	public Dropdown dropdown;
 	public RebornButton sendButton;
-	private int selectedMessage;
+	private int selectedMessageIndex;
 
 	public InputField playerIds;
 	public InputField groupId;
@@ -108,14 +108,14 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 	/// Picking the placeholder (index 0) keeps the previous selection, which starts at 0, so
 	/// messages[0] is shown and later sent.
 	/// </summary>
-	public void OnMessageValueChanged(int arg0)
+	public void OnMessageValueChanged(int _optionIndex)
 	{
-		if(arg0 > 0)
+		if(_optionIndex > 0)
         {
-			this.selectedMessage = arg0 - 1;
+			this.selectedMessageIndex = _optionIndex - 1;
         }
 		
-		OnlineMessagesSO selectedMessageValue = this.messages[this.selectedMessage];
+		OnlineMessagesSO selectedMessageValue = this.messages[this.selectedMessageIndex];
 
 		if (selectedMessageValue.messageTarget == OnlineMessageTarget.TARGET_BROADCAST)
         {
@@ -143,7 +143,7 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 	public void SendMessage(GameObject _source)
 	{
 		OnlineMessage onlineMessage = new OnlineMessage();
-		OnlineMessagesSO selectedOnlineMessage = this.messages[this.selectedMessage];
+		OnlineMessagesSO selectedOnlineMessage = this.messages[this.selectedMessageIndex];
 		onlineMessage.isScheduled = this.isScheduledToggle.isOn;
 		onlineMessage.hasToPushNotifications = selectedOnlineMessage.hasToPushNotifications;
 		onlineMessage.hasToShowAutomatically = selectedOnlineMessage.hasToShowAuto;
@@ -255,13 +255,13 @@ public class OnlineMessagesAdminMenu : MonoBehaviour
 		string[] fileEntries = Directory.GetFiles(Application.dataPath + "/" + localPath);
 		foreach (string fileName in fileEntries)
 		{
-			int assetsIndex = fileName.LastIndexOf("/");
+			int lastSlashIndex = fileName.LastIndexOf("/");
 
-			string localPath2 = "Assets/" + localPath;
+			string assetPath = "Assets/" + localPath;
 
-			if (assetsIndex > 0)
-				localPath2 += fileName.Substring(assetsIndex);
-			messagesList.Add(UnityEditor.AssetDatabase.LoadAssetAtPath<OnlineMessagesSO>(localPath2));
+			if (lastSlashIndex > 0)
+				assetPath += fileName.Substring(lastSlashIndex);
+			messagesList.Add(UnityEditor.AssetDatabase.LoadAssetAtPath<OnlineMessagesSO>(assetPath));
 		}
 
 		// Replaces the array assigned in the inspector with one built from messagesList.

@@ -90,19 +90,19 @@ public class OnlineMessagingMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Indices follow the declaration order of OnlineMessageTarget; anything other than 0, 1 or 3
-	/// shows the player id field.
+	/// Indices follow the declaration order of OnlineMessageTarget; anything other than broadcast,
+	/// group or custom shows the player id field.
 	/// </summary>
 	private void ChangeTargetListener(int value)
     {
-		if (value == 0)
+		if (value == (int)OnlineMessageTarget.TARGET_BROADCAST)
 		{
 			playerIds.gameObject.SetActive(false);
 			groupId.gameObject.SetActive(false);
 			customTargetQuery.gameObject.SetActive(false);
 			magicWordText.interactable = true;
 		}
-		else if(value == 1)
+		else if(value == (int)OnlineMessageTarget.TARGET_GROUP)
         {
 			playerIds.gameObject.SetActive(false);
 			groupId.gameObject.SetActive(true);
@@ -110,7 +110,7 @@ public class OnlineMessagingMenu : MonoBehaviour
 			magicWordText.interactable = false;
 
 		}
-		else if(value == 3)
+		else if(value == (int)OnlineMessageTarget.TARGET_CUSTOM)
 		{
 			playerIds.gameObject.SetActive(false);
 			groupId.gameObject.SetActive(false);
@@ -134,16 +134,16 @@ public class OnlineMessagingMenu : MonoBehaviour
 		message.hasToShowAutomatically = hasToShowAutomaticallyToggle.isOn;
 		// Expects "d/M/yyyy H:m:s"; a missing space or missing part throws
 		// IndexOutOfRangeException, and non-numbers make int.Parse throw.
-		string[] deliveryDateSplit1 = deliveryDate.text.Split(' ');
-		string[] dateOfExpirySplit1 = dateOfExpiry.text.Split(' ');
-		string[] deliveryDateSplit2 = deliveryDateSplit1[1].Split(':');
-		string[] dateOfExpirySplit2 = dateOfExpirySplit1[1].Split(':');
-		string[] deliveryDateSplit3 = deliveryDateSplit1[0].Split('/');
+		string[] deliveryDateTime = deliveryDate.text.Split(' ');
+		string[] expiryDateTime = dateOfExpiry.text.Split(' ');
+		string[] deliveryTime = deliveryDateTime[1].Split(':');
+		string[] expiryTime = expiryDateTime[1].Split(':');
+		string[] deliveryDay = deliveryDateTime[0].Split('/');
 		// Here the typed time is read as local time and converted to UTC, so the checks below
 		// compare like with like.
-		message.deliveryDate = new DateTime(int.Parse(deliveryDateSplit3[2]), int.Parse(deliveryDateSplit3[1]), int.Parse(deliveryDateSplit3[0]), int.Parse(deliveryDateSplit2[0]), int.Parse(deliveryDateSplit2[1]), int.Parse(deliveryDateSplit2[2]), DateTimeKind.Local).ToUniversalTime();
-		string[] dateOfExpirySplit3 = dateOfExpirySplit1[0].Split('/');
-		message.dateOfExpiry = new DateTime(int.Parse(dateOfExpirySplit3[2]), int.Parse(dateOfExpirySplit3[1]), int.Parse(dateOfExpirySplit3[0]), int.Parse(dateOfExpirySplit2[0]), int.Parse(dateOfExpirySplit2[1]), int.Parse(dateOfExpirySplit2[2]), DateTimeKind.Local).ToUniversalTime();
+		message.deliveryDate = new DateTime(int.Parse(deliveryDay[2]), int.Parse(deliveryDay[1]), int.Parse(deliveryDay[0]), int.Parse(deliveryTime[0]), int.Parse(deliveryTime[1]), int.Parse(deliveryTime[2]), DateTimeKind.Local).ToUniversalTime();
+		string[] expiryDay = expiryDateTime[0].Split('/');
+		message.dateOfExpiry = new DateTime(int.Parse(expiryDay[2]), int.Parse(expiryDay[1]), int.Parse(expiryDay[0]), int.Parse(expiryTime[0]), int.Parse(expiryTime[1]), int.Parse(expiryTime[2]), DateTimeKind.Local).ToUniversalTime();
 		if (message.deliveryDate < DateTime.UtcNow)
 		{
 			message.deliveryDate = DateTime.UtcNow;

@@ -286,11 +286,11 @@ public class ChestRewardGenerator : MonoBehaviour
         {
             return;
         }
-        RewardCollection hardReward = new RewardCollection();
-        hardReward.rewardType = Resources.Load<RewardSO>(_reward);
-        hardReward.rarity = _rarity;
-        hardReward.quantity = _quantity;
-        _registry.RegisterReward(hardReward);
+        RewardCollection resourceReward = new RewardCollection();
+        resourceReward.rewardType = Resources.Load<RewardSO>(_reward);
+        resourceReward.rarity = _rarity;
+        resourceReward.quantity = _quantity;
+        _registry.RegisterReward(resourceReward);
     }
 
     private void RegisterStatues(int _quantity, Rarity _rarity, RewardsRegistry _registry)

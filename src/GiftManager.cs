@@ -48,13 +48,13 @@ public class GiftManager : MonoBehaviour
         {
             RewardCollection rewardCollection = null;
             //This is a gift for an item instancing
-            EquipableItemPrefab equipmentSO = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(_rewardId);
-            if (equipmentSO != null)
+            EquipableItemPrefab itemPrefab = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(_rewardId);
+            if (itemPrefab != null)
             {
                 EquipableReward equipmentReward = ScriptableObject.CreateInstance<EquipableReward>();
-                equipmentReward.itemPrefab = equipmentSO;
+                equipmentReward.itemPrefab = itemPrefab;
                 rewardCollection = new RewardCollection(equipmentReward);
-                rewardCollection.rarity = equipmentSO.equipmentInfo.rarity;
+                rewardCollection.rarity = itemPrefab.equipmentInfo.rarity;
                 // The gift's quantity is ignored, so asking for 3 of an item still yields one.
                 rewardCollection.quantity = 1; //gifts over items always have a quantity of 1.
             }

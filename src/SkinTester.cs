@@ -9,7 +9,7 @@ public class SkinTester : MonoBehaviour
     public bool enableFixedConfigAutoUpdate;
 
     private GameObject currentGladiator;
-    private int lastHelmetColor;
+    private int helmetColorIndex;
 
     private void Update()
     {
@@ -51,16 +51,16 @@ public class SkinTester : MonoBehaviour
 		{
 			Material helmetMaterial = helmet.GetComponent<Renderer>().material;
 			
-			helmetMaterial.SetColor("_Color1", helmetColorToTest[lastHelmetColor].color1);
-			helmetMaterial.SetColor("_Color2", helmetColorToTest[lastHelmetColor].color2);
-			helmetMaterial.SetColor("_Color3", helmetColorToTest[lastHelmetColor].color3);
-			helmetMaterial.SetColor("_Color4", helmetColorToTest[lastHelmetColor].color4);
+			helmetMaterial.SetColor("_Color1", helmetColorToTest[helmetColorIndex].color1);
+			helmetMaterial.SetColor("_Color2", helmetColorToTest[helmetColorIndex].color2);
+			helmetMaterial.SetColor("_Color3", helmetColorToTest[helmetColorIndex].color3);
+			helmetMaterial.SetColor("_Color4", helmetColorToTest[helmetColorIndex].color4);
 			
-			lastHelmetColor ++;
+			helmetColorIndex ++;
 			
-			if(lastHelmetColor >= helmetColorToTest.Length)
+			if(helmetColorIndex >= helmetColorToTest.Length)
 			{
-				lastHelmetColor = 0;
+				helmetColorIndex = 0;
 			}
 			
 		}

@@ -38,11 +38,11 @@ public class SyncWindow : MonoBehaviour
         }
     }
 
-    public void Open(string _titleKey, string _msgKey)
+    public void Open(string _title, string _msg)
     {
 
-        title.text = _titleKey;
-        msg.text = _msgKey;
+        title.text = _title;
+        msg.text = _msg;
 
         this.gameObject.SetActive(true);
 

@@ -70,10 +70,9 @@ public class BravoShopItem : MonoBehaviour
             return false;
         }
 
-        string productId = string.Empty;
         // Ownership is always keyed by the Google product id, whatever the current store platform
         // is.
-        productId = GetProductId(ShopItemStore.GOOGLE);
+        string productId = GetProductId(ShopItemStore.GOOGLE);
 
         // A PlayerPrefs key named after the product id marks a one-time purchase as owned.
         return PlayerPrefs.HasKey(productId);
@@ -95,8 +94,7 @@ public class BravoShopItem : MonoBehaviour
             return;
         }
         
-        string productId = string.Empty;
-        productId = GetProductId(ShopItemStore.GOOGLE);
+        string productId = GetProductId(ShopItemStore.GOOGLE);
 
         if (!PlayerPrefs.HasKey(productId))
         {
@@ -108,8 +106,7 @@ public class BravoShopItem : MonoBehaviour
 
     public void Buy()
     {
-        string productId = string.Empty;
-        productId = GetProductId(ShopItemStore.GOOGLE);
+        string productId = GetProductId(ShopItemStore.GOOGLE);
         
         // The product view is logged before the purchase request is sent.
         EventTracker.Instance.ProductViewed(this);

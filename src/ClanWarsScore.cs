@@ -80,8 +80,8 @@ public class ClanWarsScore : MonoBehaviour
 
     public void InitializePastWarScore(ClanWarsData _data)
     {
-        var _myTeamData = new ClanWarDetails.WarTeamData();
-        var _enemyData = new ClanWarDetails.WarTeamData();
+        ClanWarDetails.WarTeamData _myTeamData;
+        ClanWarDetails.WarTeamData _enemyData;
 
         // Without a clan there is no way to tell which side is ours, so nothing is filled in.
         if (!Clan.HasClan)
@@ -288,7 +288,7 @@ public class ClanWarsScore : MonoBehaviour
         if (!Clan.HasClan)
             return;
 
-        var _id = string.Empty;
+        string _id;
 
         // The enemy is whichever of the two stored teams does not carry our teamId.
         if (GameFSM.gameData.previousClanWarsData.GetTeamData(true).teamId == Clan.Current.teamId)

@@ -49,8 +49,7 @@ public class ClanWarsTutorialComponent : MonoBehaviour
 
     public void Initialize()
     {
-        var _state = ClanWarsManager.Instance.ClanWarState;
-        Configure(_state);
+        Configure(ClanWarsManager.Instance.ClanWarState);
     }
 
     /// <summary>
@@ -58,8 +57,7 @@ public class ClanWarsTutorialComponent : MonoBehaviour
     /// </summary>
     public void Initialize(ClanWarState _stateToInitialize)
     {
-        var _state = _stateToInitialize;
-        Configure(_state);
+        Configure(_stateToInitialize);
     }
 
     private void StateEndButton_OnClickEvent(GameObject _source)

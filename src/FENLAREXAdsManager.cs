@@ -19,11 +19,8 @@ public class FENLAREXAdsManager : MonoBehaviour
     {
         Instance = this;
         
-        string gameId = null;
-        
-
         // This id is used on every platform, since no per-platform choice is made.
-        gameId = androidGameId;
+        string gameId = androidGameId;
         
 
         if (Advertisement.isSupported && !Advertisement.isInitialized)

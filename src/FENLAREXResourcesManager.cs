@@ -87,7 +87,7 @@ public class FENLAREXResourcesManager : ResourcesManager<ResourceTypes>
             lastPayment = new FENLAREXResourcesCollection[LastPayment.Count];
             for (int i = 0; i < LastPayment.Count; i++)
             {
-                ResourcesCollection<ResourceTypes> item = (ResourcesCollection<ResourceTypes>)LastPayment[i];
+                ResourcesCollection<ResourceTypes> item = LastPayment[i];
 
                 lastPayment[i] = new FENLAREXResourcesCollection(item.type, item.quantity);
             }

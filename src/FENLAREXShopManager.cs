@@ -155,11 +155,10 @@ public class FENLAREXShopManager : ShopManager
 
     public RewardsRegistry CreateReward(ChestReward.ChestRewardInfo _chestReward, string _chestModelPath)
     {
-        RewardsRegistry r = new RewardsRegistry();
         // Reward generation is scaled by the fighters' tweaked meta level.
         int avg = GameFSM.gameData.GetFightersTweakedMetalevel();
 
-        r = rewardGenerator.GenerateReward(_chestReward, avg, _chestModelPath, false);
+        RewardsRegistry r = rewardGenerator.GenerateReward(_chestReward, avg, _chestModelPath, false);
         // This marks the reward as a gift with the thank-you message before it is stored in
         // pending rewards.
         r.isAGift = true;

@@ -32,8 +32,7 @@ public class GiftManager : MonoBehaviour
         {
             // An empty resourcesFolder loads _rewardId directly from the Resources root.
             string rewardPath = !string.IsNullOrEmpty(resourcesFolder) ? string.Format("{0}/{1}", resourcesFolder, _rewardId) : _rewardId;
-            RewardSO reward = Resources.Load<RewardSO>(rewardPath);
-            return reward;
+            return Resources.Load<RewardSO>(rewardPath);
         }
     }
 
@@ -239,8 +238,7 @@ public class GiftManager : MonoBehaviour
             }
         }
 
-        RewardsRegistry registry = CreateGiftRegistry(_msg, gifts.ToArray());
-        return registry;
+        return CreateGiftRegistry(_msg, gifts.ToArray());
     }
 
     /// <summary>

@@ -78,7 +78,6 @@ public class SkinTester : MonoBehaviour
         tempConfig.Clone(fixedConfig.skinConfig);
 
         Destroy(currentGladiator);
-        currentGladiator = null;
         currentGladiator = Instantiate(originalGladiator, originalGladiator.transform.position, originalGladiator.transform.rotation);
         currentGladiator.SetActive(true);
         currentGladiator.GetComponent<FighterVisualAspectConfigurator>().ApplySkinConfig(fixedConfig.skinConfig,currentGladiator.GetComponent<FighterEquipment>().GetItem(SlotType.Head));

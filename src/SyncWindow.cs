@@ -57,7 +57,7 @@ public class SyncWindow : MonoBehaviour
 
     }
 
-    void GameFSM_Instance_fsm_OnStateChange(global::FSM.FSMState _oldState, global::FSM.FSMState _newState)
+    void GameFSM_Instance_fsm_OnStateChange(FSM.FSMState _oldState, FSM.FSMState _newState)
     {
         if (_newState == GameFSM.Instance.loadingState)
         {

@@ -20,8 +20,8 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-        private static HashSet<object> pressed = new HashSet<object>();
-        internal static HashSet<object> held = new HashSet<object>();
+        private static HashSet<object> queuedPresses = new HashSet<object>();
+        internal static HashSet<object> pressedThisFrame = new HashSet<object>();
 
         public static readonly List<string> Logs = new List<string>();
         public static readonly List<string> ErrorLogs = new List<string>();
@@ -47,8 +47,8 @@ namespace UnityEngine
             Object.live.Clear();
             coroutines.Clear();
             invokes.Clear();
-            pressed.Clear();
-            held.Clear();
+            queuedPresses.Clear();
+            pressedThisFrame.Clear();
             Logs.Clear();
             ErrorLogs.Clear();
             OpenedURLs.Clear();
@@ -62,8 +62,8 @@ namespace UnityEngine
         public static void Frame(float deltaTime = 0.02f)
         {
             Time.Advance(deltaTime);
-            held = pressed;
-            pressed = new HashSet<object>();
+            pressedThisFrame = queuedPresses;
+            queuedPresses = new HashSet<object>();
             try
             {
                 List<MonoBehaviour> all = Behaviours();
@@ -82,7 +82,7 @@ namespace UnityEngine
             }
             finally
             {
-                held.Clear();
+                pressedThisFrame.Clear();
             }
         }
 
@@ -113,11 +113,11 @@ namespace UnityEngine
             }
         }
 
-        public static void PressKey(KeyCode key) => pressed.Add(key);
+        public static void PressKey(KeyCode key) => queuedPresses.Add(key);
 
-        public static void PressMouseButton(int button) => pressed.Add(button);
+        public static void PressMouseButton(int button) => queuedPresses.Add(button);
 
-        public static void PressGUIButton(string label) => pressed.Add(label);
+        public static void PressGUIButton(string label) => queuedPresses.Add(label);
 
         private static List<MonoBehaviour> Behaviours()
             => Object.live.FindAll(o => o is MonoBehaviour b && !b.gameObjectValue.isAsset).ConvertAll(o => (MonoBehaviour)o);
@@ -251,14 +251,14 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKeyDown(KeyCode key) => Engine.held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Engine.pressedThisFrame.Contains(key);
 
-        public static bool GetMouseButtonDown(int button) => Engine.held.Contains(button);
+        public static bool GetMouseButtonDown(int button) => Engine.pressedThisFrame.Contains(button);
     }
 
     public static class GUILayout
     {
-        public static bool Button(string text) => Engine.held.Contains(text);
+        public static bool Button(string text) => Engine.pressedThisFrame.Contains(text);
     }
 
     public static class Debug

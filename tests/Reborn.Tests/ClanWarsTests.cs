@@ -6,15 +6,14 @@ using Reborn.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using C = ClanWarsTutorialComponent;
 
 public class ClanWarsTests : GameTest
 {
     static readonly DateTime Now = new DateTime(2030, 1, 1);
 
-    static Text T() => new GameObject("t").AddComponent<Text>();
+    static Text NewText() => new GameObject("t").AddComponent<Text>();
 
-    static GameObject Lit() => new GameObject("g");
+    static GameObject NewObject() => new GameObject("g");
 
     static ClanWarDetails.WarTeamData Team(string _id, string _name, int _xp, int _points = 0) => new ClanWarDetails.WarTeamData
     {
@@ -23,15 +22,15 @@ public class ClanWarsTests : GameTest
 
     static string Banner(UIClanBanner _flag) => Encoding.UTF8.GetString(((Texture2D)_flag.banner.texture).EncodeToPNG()) + _flag.level.text;
 
-    static UIClanBanner Flag() => Make<UIClanBanner>(b => { b.banner = b.gameObject.AddComponent<RawImage>(); b.level = T(); });
+    static UIClanBanner Flag() => Make<UIClanBanner>(b => { b.banner = b.gameObject.AddComponent<RawImage>(); b.level = NewText(); });
 
-    static ClanWindow Window() => Make<ClanWindow>(w => { w.clanName = T(); w.clanLevel = T(); });
+    static ClanWindow Window() => Make<ClanWindow>(w => { w.clanName = NewText(); w.clanLevel = NewText(); });
 
     static ClanWarsScore Board() => Make<ClanWarsScore>(s =>
     {
-        s.myTeamName = T(); s.myTeamScore = T(); s.myTeamCurrentScoreAdd = T(); s.myTeamFlag = Flag(); s.myTeamLaurel = Lit().AddComponent<Image>();
-        s.enemyName = T(); s.enemyScore = T(); s.enemyCurrentScoreAdd = T(); s.enemyFlag = Flag(); s.enemyLaurel = Lit().AddComponent<Image>();
-        s.timeLeft = T(); s.timeLeftTitle = T(); s.myTeamGoToClanButton = MakeButton(); s.enemyTeamGoToClanButton = MakeButton();
+        s.myTeamName = NewText(); s.myTeamScore = NewText(); s.myTeamCurrentScoreAdd = NewText(); s.myTeamFlag = Flag(); s.myTeamLaurel = NewObject().AddComponent<Image>();
+        s.enemyName = NewText(); s.enemyScore = NewText(); s.enemyCurrentScoreAdd = NewText(); s.enemyFlag = Flag(); s.enemyLaurel = NewObject().AddComponent<Image>();
+        s.timeLeft = NewText(); s.timeLeftTitle = NewText(); s.myTeamGoToClanButton = MakeButton(); s.enemyTeamGoToClanButton = MakeButton();
     });
 
     static ClanWarsManager War(ClanWarState _state, double _secondsToEnd)
@@ -134,11 +133,11 @@ public class ClanWarsTests : GameTest
     public void ClanWarsTutorial_EachPhaseLightsOnlyItsSelectorAndShowsItsText()
     {
         War(ClanWarState.InWar, 60);
-        C t = Make<C>(c =>
+        ClanWarsTutorialComponent t = Make<ClanWarsTutorialComponent>(c =>
         {
             c.stateSearchButton = MakeButton(); c.statePreviewButton = MakeButton(); c.stateInWarButton = MakeButton(); c.stateCalculateButton = MakeButton(); c.stateEndButton = MakeButton();
-            c.stateSearchSelector = Lit(); c.stateSearchingSelector = Lit(); c.stateInWarSelector = Lit(); c.stateCalculateSelector = Lit(); c.stateEndSelector = Lit();
-            c.infoText = T();
+            c.stateSearchSelector = NewObject(); c.stateSearchingSelector = NewObject(); c.stateInWarSelector = NewObject(); c.stateCalculateSelector = NewObject(); c.stateEndSelector = NewObject();
+            c.infoText = NewText();
         });
         GameObject[] selectors = { t.stateSearchSelector, t.stateSearchingSelector, t.stateInWarSelector, t.stateCalculateSelector, t.stateEndSelector };
         void Shows(string _lit, string _key)
@@ -149,11 +148,11 @@ public class ClanWarsTests : GameTest
         }
         var phases = new (RebornButton button, string lit, string key)[]
         {
-            (t.stateSearchButton, "10000", C.CLAN_WARS_SEARCH_TUTORIAL),
-            (t.statePreviewButton, "01000", C.CLAN_WARS_PREVIEW_TUTORIAL),
-            (t.stateInWarButton, "00100", C.CLAN_WARS_INWAR_TUTORIAL),
-            (t.stateCalculateButton, "00010", C.CLAN_WARS_CALCULATE_TUTORIAL),
-            (t.stateEndButton, "00001", C.CLAN_WARS_END_TUTORIAL),
+            (t.stateSearchButton, "10000", ClanWarsTutorialComponent.CLAN_WARS_SEARCH_TUTORIAL),
+            (t.statePreviewButton, "01000", ClanWarsTutorialComponent.CLAN_WARS_PREVIEW_TUTORIAL),
+            (t.stateInWarButton, "00100", ClanWarsTutorialComponent.CLAN_WARS_INWAR_TUTORIAL),
+            (t.stateCalculateButton, "00010", ClanWarsTutorialComponent.CLAN_WARS_CALCULATE_TUTORIAL),
+            (t.stateEndButton, "00001", ClanWarsTutorialComponent.CLAN_WARS_END_TUTORIAL),
         };
         foreach (var phase in phases)
         {
@@ -161,10 +160,10 @@ public class ClanWarsTests : GameTest
             Shows(phase.lit, phase.key);
         }
         t.Initialize();
-        Shows("00100", C.CLAN_WARS_INWAR_TUTORIAL);
+        Shows("00100", ClanWarsTutorialComponent.CLAN_WARS_INWAR_TUTORIAL);
         t.Initialize(ClanWarState.None);
-        Shows("10000", C.CLAN_WARS_SEARCH_TUTORIAL);
+        Shows("10000", ClanWarsTutorialComponent.CLAN_WARS_SEARCH_TUTORIAL);
         t.Initialize(ClanWarState.InPreview);
-        Shows("01000", C.CLAN_WARS_PREVIEW_TUTORIAL);
+        Shows("01000", ClanWarsTutorialComponent.CLAN_WARS_PREVIEW_TUTORIAL);
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 
 public class FightersTests : GameTest
 {
-    private static T C<T>(Component _parent) where T : Component
+    private static T Child<T>(Component _parent) where T : Component
     {
         return Make<T>(null, _parent.transform);
     }
@@ -35,9 +35,9 @@ public class FightersTests : GameTest
         Func<ClassIconStatue> icon = () => Make<ClassIconStatue>(c =>
         {
             c.disabledMaterial = disabled;
-            c.fighterImage = C<Image>(c);
-            c.fighterTypeImage = C<Image>(c);
-            c.hqLevel = C<Text>(c);
+            c.fighterImage = Child<Image>(c);
+            c.fighterTypeImage = Child<Image>(c);
+            c.hqLevel = Child<Text>(c);
             c.imagesToModify = new[] { c.fighterImage, c.fighterTypeImage };
         });
         ClassIconStatue open = icon();
@@ -63,8 +63,8 @@ public class FightersTests : GameTest
     {
         TrainingProgressSlider bars = Make<TrainingProgressSlider>(b =>
         {
-            b.trainFrontSlider = C<Slider>(b);
-            b.trainBackSlider = C<Slider>(b);
+            b.trainFrontSlider = Child<Slider>(b);
+            b.trainBackSlider = Child<Slider>(b);
             b.trainFrontSlider.maxValue = b.trainBackSlider.maxValue = 5;
             b.trainFrontSlider.transform.position = new Vector3(4, 2, 0);
         });
@@ -114,10 +114,10 @@ public class FightersTests : GameTest
         Make<FighterManager>();
         TwoSkillTooltip tooltip = Make<TwoSkillTooltip>(t =>
         {
-            t.skill1 = C<Image>(t);
-            t.descr1 = C<Text>(t);
-            t.skill2 = C<Image>(t);
-            t.descr2 = C<Text>(t);
+            t.skill1 = Child<Image>(t);
+            t.descr1 = Child<Text>(t);
+            t.skill2 = Child<Image>(t);
+            t.descr2 = Child<Text>(t);
         });
         TwoSkillTooltipButton button = Make<TwoSkillTooltipButton>(b => b.gameObject.AddComponent<RectTransform>());
         button.transform.position = new Vector3(10, 0, 0);
@@ -137,7 +137,7 @@ public class FightersTests : GameTest
         Assert.Equal("No skills yet", tooltip.descr1.text);
         Assert.False(tooltip.skill1.gameObject.activeSelf || tooltip.skill2.gameObject.activeSelf);
 
-        UnlockTooltip unlock = Make<UnlockTooltip>(t => { t.infoTitle = C<Text>(t); t.infoDesc = C<Text>(t); });
+        UnlockTooltip unlock = Make<UnlockTooltip>(t => { t.infoTitle = Child<Text>(t); t.infoDesc = Child<Text>(t); });
         BuildingTooltipButton target = Make<BuildingTooltipButton>(b => b.gameObject.AddComponent<RectTransform>());
         target.building = Make<Building>(b => { b.nameKey = "BUILDING_FORGE"; b.descriptionKey = "BUILDING_FORGE_DESC"; });
         unlock.Show((RectTransform)target.transform, Vector2.zero, ToolTipManager.TOOLTIP_POSITION.TOP, null);
@@ -149,13 +149,13 @@ public class FightersTests : GameTest
         return Make<SkillDevelopmentInfo>(s =>
         {
             s.unlockType = _type;
-            s.skillIcon = C<Image>(s);
-            s.nameLabel = C<Text>(s);
-            s.descriptionLabel = C<Text>(s);
-            s.levelDropdown = C<Dropdown>(s);
+            s.skillIcon = Child<Image>(s);
+            s.nameLabel = Child<Text>(s);
+            s.descriptionLabel = Child<Text>(s);
+            s.levelDropdown = Child<Dropdown>(s);
             s.levelDropdown.options = Enumerable.Range(0, 5).Select(i => new Dropdown.OptionData(i.ToString())).ToList();
-            s.selectSkillButton = C<Button>(s);
-            s.cleanSkill = C<Button>(s);
+            s.selectSkillButton = Child<Button>(s);
+            s.cleanSkill = Child<Button>(s);
         }, _parent.transform);
     }
 
@@ -165,18 +165,18 @@ public class FightersTests : GameTest
         Make<FighterManager>();
         FighterDeveloperWindow window = Make<FighterDeveloperWindow>(w =>
         {
-            w.skillsWindow = C<SkillSelectionDevelopmentWindow>(w);
-            w.skillsWindow.selectButton = C<Button>(w);
-            w.skillsWindow.unselectButton = C<Button>(w);
-            w.skillsWindow.closeButton = C<Button>(w);
+            w.skillsWindow = Child<SkillSelectionDevelopmentWindow>(w);
+            w.skillsWindow.selectButton = Child<Button>(w);
+            w.skillsWindow.unselectButton = Child<Button>(w);
+            w.skillsWindow.closeButton = Child<Button>(w);
             w.skillsWindow.skillRowTemplate = Make<SkillSelectionDevelopmentRow>(r =>
             {
-                r.icon = C<Image>(r);
-                r.nameLabel = C<Text>(r);
-                r.descriptionLabel = C<Text>(r);
-                r.background = C<Image>(r);
-                r.button = C<Button>(r);
-            }, C<Transform>(w.skillsWindow));
+                r.icon = Child<Image>(r);
+                r.nameLabel = Child<Text>(r);
+                r.descriptionLabel = Child<Text>(r);
+                r.background = Child<Image>(r);
+                r.button = Child<Button>(r);
+            }, Child<Transform>(w.skillsWindow));
             w.skillSlots = new[] { Slot(UnlockTypes.ActiveSkill1, w), Slot(UnlockTypes.ActiveSkill2, w), Slot(UnlockTypes.PassiveSkill1, w) };
         });
         SkillSelectionDevelopmentWindow picker = window.skillsWindow;
@@ -233,11 +233,11 @@ public class FightersTests : GameTest
         DeveloperMenu menu = Make<DeveloperMenu>();
         PlayerMatchmakingDeveloperRow row = Make<PlayerMatchmakingDeveloperRow>(r =>
         {
-            r.userLabel = C<Text>(r);
-            r.fameLabel = C<Text>(r);
-            r.uploadIdLabel = C<InputField>(r);
-            r.userId = C<InputField>(r);
-            r.attackButton = C<Button>(r);
+            r.userLabel = Child<Text>(r);
+            r.fameLabel = Child<Text>(r);
+            r.uploadIdLabel = Child<InputField>(r);
+            r.userId = Child<InputField>(r);
+            r.attackButton = Child<Button>(r);
         });
         row.Initialize(new LeaderboardPlayerInfo { userId = "u7", username = "Brutus", score2 = 1200, gameDataUploadId = "up-9" }, new MultiplayerEvent());
         Assert.Equal(new[] { "Brutus", "1200", "up-9", "u7" }, new[] { row.userLabel.text, row.fameLabel.text, row.uploadIdLabel.text, row.userId.text });
@@ -270,18 +270,18 @@ public class FightersTests : GameTest
         Func<Component, Renderer> rendered = _c => _c.gameObject.AddComponent<MeshRenderer>();
         HelmetColorsScriptableObject red = ScriptableObject.CreateInstance<HelmetColorsScriptableObject>();
         red.color1 = Color.red;
-        HelmetColorsScriptableObject blue = ScriptableObject.CreateInstance<HelmetColorsScriptableObject>();
-        blue.color1 = Color.clear;
+        HelmetColorsScriptableObject clear = ScriptableObject.CreateInstance<HelmetColorsScriptableObject>();
+        clear.color1 = Color.clear;
         SkinConfigScriptableObject fixedSkin = ScriptableObject.CreateInstance<SkinConfigScriptableObject>();
         fixedSkin.skinConfig.helmetColor2 = Color.green;
         SkinTester tester = Make<SkinTester>(t =>
         {
             t.fixedConfig = fixedSkin;
-            t.helmetColorToTest = new[] { red, blue };
-            t.helmet = rendered(C<Transform>(t)).gameObject;
-            FighterEquipment gladiator = C<FighterEquipment>(t);
+            t.helmetColorToTest = new[] { red, clear };
+            t.helmet = rendered(Child<Transform>(t)).gameObject;
+            FighterEquipment gladiator = Child<FighterEquipment>(t);
             gladiator.gameObject.AddComponent<FighterVisualAspectConfigurator>();
-            gladiator.items = new[] { rendered(C<Transform>(gladiator)).gameObject };
+            gladiator.items = new[] { rendered(Child<Transform>(gladiator)).gameObject };
             t.originalGladiator = gladiator.gameObject;
         });
         Func<GameObject, string, Color> tint = (_g, _p) => _g.GetComponent<Renderer>().material.GetColor(_p);

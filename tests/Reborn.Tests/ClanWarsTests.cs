@@ -11,8 +11,6 @@ public class ClanWarsTests : GameTest
 {
     static readonly DateTime Now = new DateTime(2030, 1, 1);
 
-    static Text NewText() => new GameObject("t").AddComponent<Text>();
-
     static GameObject NewObject() => new GameObject("g");
 
     static ClanWarDetails.WarTeamData Team(string _id, string _name, int _xp, int _points = 0) => new ClanWarDetails.WarTeamData

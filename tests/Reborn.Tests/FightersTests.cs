@@ -10,11 +10,6 @@ using Xunit;
 
 public class FightersTests : GameTest
 {
-    private static T Child<T>(Component _parent) where T : Component
-    {
-        return Make<T>(null, _parent.transform);
-    }
-
     private static FighterData Fighter(params string[] _active)
     {
         FighterData fighter = new FighterData { type = FighterTypes.TWO_HANDED, visualPrefab = "Barbarian", training = 3 };

@@ -55,6 +55,16 @@ public abstract class GameTest
         return Make<RebornButton>(b => b.gameObject.AddComponent<Button>(), _parent);
     }
 
+    protected static T Child<T>(Component _parent) where T : Component
+    {
+        return Make<T>(null, _parent.transform);
+    }
+
+    protected static Text NewText()
+    {
+        return new GameObject("Text").AddComponent<Text>();
+    }
+
     protected static void Click(RebornButton _button)
     {
         _button.Button.onClick.Invoke();

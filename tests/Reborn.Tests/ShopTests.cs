@@ -55,11 +55,6 @@ public class ShopTests : GameTest
         return Make<BravoShopItem>(i => { i.premiumAndroidProductId = _id; i.inGameItemName = _id; i.consumable = _consumable; });
     }
 
-    static Text NewText()
-    {
-        return new GameObject("Text").AddComponent<Text>();
-    }
-
     BravoShopItemButton ItemButton(BravoShopItem _item, bool _disabledIfBuyed = false)
     {
         BravoShopItemButton button = Make<BravoShopItemButton>(b =>

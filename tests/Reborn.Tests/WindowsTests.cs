@@ -19,8 +19,6 @@ public class WindowsTests : GameTest
 
     static RawImage Rt(FENLAREXWindow _window) => _window.GetComponentInChildren<RawImage>(true);
 
-    static T Child<T>(Transform _parent) where T : Component => Make<T>(null, _parent);
-
     [Fact]
     public void WindowStack_HidesTheOneBelowReopensItOnCloseAndTogglesTheCamera()
     {
